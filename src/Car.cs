@@ -497,6 +497,7 @@ public class Car : UnityEngine.MonoBehaviour
 			if (GameManager.can_start)
 			{
 				this.myRM = this.myR.velocity.magnitude;
+				GameManager.speedoRPM = this.myRM;
 				this.RAM = this.myR.angularVelocity.magnitude;
 				if (!this.offGround)
 				{

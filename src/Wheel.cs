@@ -62,7 +62,6 @@ public class Wheel : MonoBehaviour {
   /// Needs graphic to be assigned already; Main sets it.
   /// </summary>
   public void Start(){
-  	transform = GetComponent<Transform>();
   	if (graphic.Find("CarPartiles_Wheels")) wheelieParticlesE = graphic.Find("CarPartiles_Wheels").particleEmitter;
   }
   
@@ -211,6 +210,7 @@ public class Wheel : MonoBehaviour {
 
   public void Main() {
     //specify initial variables
+  	transform = GetComponent<Transform>();
     parent = transform.root.rigidbody;
     graphic = transform.FindChild("Graphic");
     // Example: radius 0.4 gives a circumference of about 2.513.

@@ -1,0 +1,62 @@
+// Stand-in for the script runtime that the converted scripts call (Boo.Lang.Runtime and
+// UnityScript.Lang): dynamic conversions, the script Array and the script built-ins.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace Boo.Lang.Runtime
+{
+    public static class RuntimeServices
+    {
+        public static bool ToBool(object o) => Convert.ToBoolean(o, CultureInfo.InvariantCulture);
+        public static float UnboxSingle(object o) => Convert.ToSingle(o, CultureInfo.InvariantCulture);
+        public static int UnboxInt32(object o) => Convert.ToInt32(o, CultureInfo.InvariantCulture);
+
+        public static object Coerce(object value, Type toType) =>
+            value == null || toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType, CultureInfo.InvariantCulture);
+
+        public static object InvokeBinaryOperator(string operatorName, object lhs, object rhs)
+        {
+            double a = Convert.ToDouble(lhs, CultureInfo.InvariantCulture), b = Convert.ToDouble(rhs, CultureInfo.InvariantCulture);
+            return operatorName switch
+            {
+                "op_LessThan" => a < b,
+                "op_LessThanOrEqual" => a <= b,
+                "op_GreaterThan" => a > b,
+                "op_GreaterThanOrEqual" => a >= b,
+                "op_Equality" => a == b,
+                _ => throw new NotSupportedException(operatorName),
+            };
+        }
+    }
+}
+
+namespace UnityScript.Lang
+{
+    public class Array
+    {
+        readonly List<object> items = new List<object>();
+        public void Add(object value) => items.Add(value);
+
+        public object Shift()
+        {
+            if (items.Count == 0) return null;
+            object first = items[0];
+            items.RemoveAt(0);
+            return first;
+        }
+    }
+
+    public static class UnityBuiltins
+    {
+        public static int parseInt(float value) => (int)value;
+        public static int parseInt(int value) => value;
+        public static int parseInt(string value) => int.Parse(value, CultureInfo.InvariantCulture);
+    }
+
+    public static class UnityRuntimeServices
+    {
+        public static IEnumerator GetEnumerator(object o) => ((IEnumerable)o).GetEnumerator();
+    }
+}
