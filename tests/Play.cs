@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +13,10 @@ using Xunit;
 
 public static class Play
 {
+    // The game keeps its state in GameManager's static fields; each start sets them back.
+    static readonly FieldInfo[] statics = typeof(GameManager).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+    static readonly object[] initial = statics.Select(f => f.GetValue(null)).ToArray();
+
     /// <summary>Starts the game with these saved settings; web requests go to the proxy, by default a closed port.</summary>
     public static void Start(string prefs = "", string proxy = "http://127.0.0.1:1")
     {
@@ -19,20 +24,31 @@ public static class Play
         File.WriteAllText(file, string.Join("\n", prefs.Split(';', StringSplitOptions.RemoveEmptyEntries)));
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
         HttpClient.DefaultProxy = new WebProxy(proxy);
-        typeof(GameManager).TypeInitializer.Invoke(null, null);
+        for (int i = 0; i < statics.Length; i++) statics[i].SetValue(null, initial[i]);
         Engine.Out = TextWriter.Null;
         Scenes.Register();
         Engine.Start(Scenes.First);
+    }
+
+    /// <summary>Starts the game and goes on from the demo screen to the menu.</summary>
+    public static void Menu(string prefs = "", string proxy = "http://127.0.0.1:1")
+    {
+        Start(prefs, proxy);
+        Frames(30);
+        Click("Demo");
+        Frames(60);
+        Assert.Equal("_title", Engine.SceneName);
     }
 
     public static void Frames(int n) => Engine.Frames(n);
 
     public static void Click(string name) => Assert.True(Engine.Click(name), "no object " + name);
 
+    /// <summary>Presses a control, then runs a frame more to show what it changed.</summary>
     public static void Press(string text, int n = 1)
     {
         Assert.Null(GUI.Press(text, n));
-        Engine.Frame();
+        Engine.Frames(2);
     }
 
     public static bool Shown(string text) => GUI.LastFrame.Any(d => d.text == text);
