@@ -210,7 +210,7 @@ public static class Scenes
     {
         bool trike = GameManager.car_choice == 5;
         var root = Make("Car", null, 0, 0.6f, 0);
-        root.AddComponent<Rigidbody>().mass = 4;
+        root.AddComponent<Rigidbody>().mass = 3;
         var body = root.AddComponent<BoxCollider>();
         body.center = new Vector3(0, 0.1f, 0);
         body.size = new Vector3(1.6f, 0.5f, 3.2f);
@@ -223,10 +223,10 @@ public static class Scenes
             w.gameObject.AddComponent<SphereCollider>().radius = 0.4f;
             w.wheelRadius = 0.4f;
             w.suspensionRange = 0.3f;
-            w.suspensionForce = 40;
-            w.suspensionDamp = 8;
-            w.sidewaysFriction = w.sidewaysSlipFriction = 8;
-            w.forwardFriction = w.forwardSlipFriction = 8;
+            w.suspensionForce = 30;
+            w.suspensionDamp = 6;
+            w.sidewaysFriction = w.sidewaysSlipFriction = 6;
+            w.forwardFriction = w.forwardSlipFriction = 6;
             w.sidewaysSlipVelocity = w.forwardSlipVelocity = 10;
             w.sidewaysSlipForce = w.forwardSlipForce = 100;
             w.frictionSmoothing = 0.2f;
@@ -275,7 +275,7 @@ public static class Scenes
         car.gTimer = timer;
 
         Make("Mirror", root, 0, 0.6f, 0.5f);
-        car.com_wheelie = Make("com_wheelie", root, 0, -0.3f, -1.4f).transform;
+        car.com_wheelie = Make("com_wheelie", root, 0, -0.3f, -1.2f).transform;
         car.arrow = Make("arrow", root, 0, 1.2f, 0);
         car.camTARGET = Make("camTARGET", root, 0, 0.5f, 0).transform;
         car.camLOCK = Make("camLOCK", root, 0, 2, -5).transform;

@@ -40,6 +40,27 @@ public static class Play
         Assert.Equal("_title", Engine.SceneName);
     }
 
+    /// <summary>Starts a game from the menu with this button and waits out the countdown.</summary>
+    public static GameObject Level(string prefs = "", string button = "menu_crazy", string proxy = "http://127.0.0.1:1")
+    {
+        Menu(prefs, proxy);
+        Click(button);
+        Frames(30);
+        Assert.StartsWith("_Level", Engine.SceneName);
+        Frames(150);
+        Assert.True(GameManager.can_start);
+        return GameObject.Find("Car");
+    }
+
+    /// <summary>Holds a key or button for a number of frames, then lets it go.</summary>
+    public static void Hold(string name, int frames)
+    {
+        Input.Hold(name);
+        Frames(frames);
+        Input.Release(name);
+        Frames(1);
+    }
+
     public static void Frames(int n) => Engine.Frames(n);
 
     public static void Click(string name) => Assert.True(Engine.Click(name), "no object " + name);

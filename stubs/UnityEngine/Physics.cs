@@ -1,6 +1,7 @@
 // Stand-in for the engine's physics (UnityEngine Rigidbody, colliders, Physics): plain rigid bodies
 // with one scalar inertia, colliders tested as boxes aligned with the world axes, ray and line
-// casts, and trigger and collision messages. Bodies do not push each other apart.
+// casts, and trigger and collision messages. A body does not sink into a fixed collider, but
+// bodies do not push each other apart.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -199,6 +200,10 @@ namespace UnityEngine
             foreach (var body in Engine.objects.Where(g => g.activeSelf && !g.destroyed).Select(g => g.rigidbody).Where(b => b).ToArray())
                 body.Integrate(dt);
 
+            foreach (Collider a in colliders.Where(c => !c.isTrigger && bodies[c]))
+                foreach (Collider b in colliders.Where(c => !c.isTrigger && bodies[c] == null && !ignored.Contains((a, c))))
+                    if (Overlap(a, b)) StandOn(bodies[a], a, b);
+
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
@@ -212,6 +217,28 @@ namespace UnityEngine
             foreach (var pair in touching.Where(p => !now.Contains(p)).ToArray())
                 if (pair.Item1 && pair.Item2) Notify(pair, bodies, "Exit");
             touching = now;
+        }
+
+        // A body does not sink into a fixed collider: it goes back out the shortest way, and
+        // stops moving into it.
+        static void StandOn(Rigidbody body, Collider mine, Collider fixedOne)
+        {
+            var (amin, amax) = mine.Bounds();
+            var (bmin, bmax) = fixedOne.Bounds();
+            var pushes = new[]
+            {
+                new Vector3(bmax.x - amin.x, 0, 0), new Vector3(bmin.x - amax.x, 0, 0),
+                new Vector3(0, bmax.y - amin.y, 0), new Vector3(0, bmin.y - amax.y, 0),
+                new Vector3(0, 0, bmax.z - amin.z), new Vector3(0, 0, bmin.z - amax.z),
+            };
+            Vector3 push = pushes.OrderBy(p => p.magnitude).First();
+            body.transform.position += push;
+            Vector3 normal = push.normalized, v = body.velocity;
+            float into = Vector3.Dot(v, normal);
+            if (into < 0) v -= normal * into;
+            // rubbing on it slows the body and its turning
+            body.velocity = v * 0.95f;
+            body.angularVelocity *= 0.8f;
         }
 
         // Each side's body object and collider object hear of the other side's collider.
