@@ -17,14 +17,27 @@ public static class Play
     static readonly FieldInfo[] statics = typeof(GameManager).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
     static readonly object[] initial = statics.Select(f => f.GetValue(null)).ToArray();
 
+    static ScoreServer server;
+
+    /// <summary>Starts the score server stand-in on a free port with these scores; returns its address as a proxy.</summary>
+    public static string Server(string latest = null, string scores = "[]")
+    {
+        server?.Stop();
+        string file = Path.Combine(Path.GetTempPath(), "scores-" + Guid.NewGuid() + ".json");
+        File.WriteAllText(file, scores);
+        server = new ScoreServer(file, latest);
+        return "http://127.0.0.1:" + server.Start(0);
+    }
+
     /// <summary>Starts the game with these saved settings; web requests go to the proxy, by default a closed port.</summary>
-    public static void Start(string prefs = "", string proxy = "http://127.0.0.1:1")
+    public static void Start(string prefs = "", string proxy = "http://127.0.0.1:1", bool demo = true)
     {
         string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
         File.WriteAllText(file, string.Join("\n", prefs.Split(';', StringSplitOptions.RemoveEmptyEntries)));
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
         HttpClient.DefaultProxy = new WebProxy(proxy);
         for (int i = 0; i < statics.Length; i++) statics[i].SetValue(null, initial[i]);
+        GameManager.DEMO = demo;
         Engine.Out = TextWriter.Null;
         Scenes.Register();
         Engine.Start(Scenes.First);
@@ -73,6 +86,8 @@ public static class Play
     }
 
     public static bool Shown(string text) => GUI.LastFrame.Any(d => d.text == text);
+
+    public static Drawn Control(string text) => GUI.LastFrame.First(d => d.text == text);
 
     public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
