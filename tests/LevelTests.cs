@@ -24,8 +24,14 @@ public class DrivingTests
         Assert.True(car.rigidbody.velocity.x < -1);
         float speed = car.rigidbody.velocity.magnitude;
         Input.Release("UpArrow");
-        Play.Hold("brake", 30);
+        Input.Hold("brake");
+        Play.Frames(30);
         Assert.True(car.rigidbody.velocity.magnitude < speed / 2);
+        var skids = car.transform.Find("wheelBL").Find("skidmark").GetComponent<WheelSkids>();
+        Assert.True(skids.emit && skids.points[0].lineBreak && !skids.points[1].lineBreak);
+        Assert.Equal(skids.transform.position, skids.points[skids.points.Count - 1].position);
+        Play.Frames(60);
+        Assert.False(skids.emit);
         Play.NoErrors();
     }
 

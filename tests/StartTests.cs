@@ -6,8 +6,9 @@ public class StartTests
     [Fact]
     public void SavedChoicesAreInForceAndTheDemoLoads()
     {
-        Play.Start("opt_sound=1;car_choice=3");
+        Play.Start("opt_sound=1;car_choice=3;highscore=500");
         Assert.Equal(1, GameManager.opt_sound);
+        Assert.Equal(500, GameManager.highscore);
         Assert.Equal(3, GameManager.car_choice);
         Play.Frames(1);
         Assert.False(GameManager.instance.audioclip.audio.isPlaying);
