@@ -186,10 +186,10 @@ namespace UnityEngine
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask) =>
             Raycast(start, end - start, out hit, (end - start).magnitude, layerMask);
 
-        static bool Overlap(Collider a, Collider b)
+        static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b)
         {
-            var (amin, amax) = a.Bounds();
-            var (bmin, bmax) = b.Bounds();
+            var (amin, amax) = a;
+            var (bmin, bmax) = b;
             return amin.x <= bmax.x && amax.x >= bmin.x && amin.y <= bmax.y && amax.y >= bmin.y && amin.z <= bmax.z && amax.z >= bmin.z;
         }
 
@@ -200,9 +200,12 @@ namespace UnityEngine
             foreach (var body in Engine.objects.Where(g => g.activeSelf && !g.destroyed).Select(g => g.rigidbody).Where(b => b).ToArray())
                 body.Integrate(dt);
 
+            var fixedOnes = colliders.Where(c => !c.isTrigger && bodies[c] == null).ToArray();
             foreach (Collider a in colliders.Where(c => !c.isTrigger && bodies[c]))
-                foreach (Collider b in colliders.Where(c => !c.isTrigger && bodies[c] == null && !ignored.Contains((a, c))))
-                    if (Overlap(a, b)) StandOn(bodies[a], a, b);
+                foreach (Collider b in fixedOnes)
+                    if (!ignored.Contains((a, b)) && Overlap(a.Bounds(), b.Bounds())) StandOn(bodies[a], a, b);
+
+            var bounds = colliders.ToDictionary(c => c, c => c.Bounds());
 
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Length; i++)
@@ -211,7 +214,7 @@ namespace UnityEngine
                     Collider a = colliders[i], b = colliders[j];
                     Rigidbody ra = bodies[a], rb = bodies[b];
                     if ((ra == null && rb == null) || ra == rb || ignored.Contains((a, b))) continue;
-                    if (Overlap(a, b)) now.Add((a, b));
+                    if (Overlap(bounds[a], bounds[b])) now.Add((a, b));
                 }
             foreach (var pair in now) Notify(pair, bodies, touching.Contains(pair) ? "Stay" : "Enter");
             foreach (var pair in touching.Where(p => !now.Contains(p)).ToArray())

@@ -16,19 +16,11 @@ namespace Boo.Lang.Runtime
         public static object Coerce(object value, Type toType) =>
             value == null || toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType, CultureInfo.InvariantCulture);
 
-        public static object InvokeBinaryOperator(string operatorName, object lhs, object rhs)
-        {
-            double a = Convert.ToDouble(lhs, CultureInfo.InvariantCulture), b = Convert.ToDouble(rhs, CultureInfo.InvariantCulture);
-            return operatorName switch
-            {
-                "op_LessThan" => a < b,
-                "op_LessThanOrEqual" => a <= b,
-                "op_GreaterThan" => a > b,
-                "op_GreaterThanOrEqual" => a >= b,
-                "op_Equality" => a == b,
-                _ => throw new NotSupportedException(operatorName),
-            };
-        }
+        // The scripts only compare with <=.
+        public static object InvokeBinaryOperator(string operatorName, object lhs, object rhs) =>
+            operatorName == "op_LessThanOrEqual"
+                ? Convert.ToDouble(lhs, CultureInfo.InvariantCulture) <= Convert.ToDouble(rhs, CultureInfo.InvariantCulture)
+                : throw new NotSupportedException(operatorName);
     }
 }
 
