@@ -972,7 +972,7 @@ public class Car : UnityEngine.MonoBehaviour
 		if (this.audio_tyre.isPlaying == false && this.tyreSounds.Length > 0)
 		{
 			int _tid;
-			_tid = UnityEngine.Random.Range(0, 5);
+			_tid = UnityEngine.Random.Range(0, this.tyreSounds.Length);
 			this.audio_tyre.clip = this.tyreSounds[_tid];
 			this.audio_tyre.pitch = 1 + UnityEngine.Random.Range(0.3F * -1, 0.3F);
 			this.audio_tyre.Play();
@@ -993,21 +993,20 @@ public class Car : UnityEngine.MonoBehaviour
 		{
 			case "big":
 			{
-				// Random.Range with ints excludes the max, so the last clip in each list is never
-				// picked, and a list with one clip always gives index 0.
-				_tid = UnityEngine.Random.Range(0, this.crashSoundsBig.Length - 1);
+				// Random.Range with ints excludes the max, so any clip in the list can be picked.
+				_tid = UnityEngine.Random.Range(0, this.crashSoundsBig.Length);
 				this.audio_crash.clip = this.crashSoundsBig[_tid];
 				break;
 			}
 			case "med":
 			{
-				_tid = UnityEngine.Random.Range(0, this.crashSoundsMed.Length - 1);
+				_tid = UnityEngine.Random.Range(0, this.crashSoundsMed.Length);
 				this.audio_crash.clip = this.crashSoundsMed[_tid];
 				break;
 			}
 			case "sma":
 			{
-				_tid = UnityEngine.Random.Range(0, this.crashSoundsSmall.Length - 1);
+				_tid = UnityEngine.Random.Range(0, this.crashSoundsSmall.Length);
 				this.audio_crash.clip = this.crashSoundsSmall[_tid];
 				break;
 			}

@@ -201,7 +201,7 @@ public class GameManager : MonoBehaviour
 		firstBubble = (PlayerPrefs.GetInt("firstBubble", 1) == 0 ? false : true);
 		firstTrick = (PlayerPrefs.GetInt("firstTrick", 1) == 0 ? false : true);
 		firstAir = (PlayerPrefs.GetInt("firstAir", 1) == 0 ? false : true);
-		firstBubble = (PlayerPrefs.GetInt("firstBubble", 1) == 0 ? false : true);
+		firstBonus = (PlayerPrefs.GetInt("firstBonus", 1) == 0 ? false : true);
 		firstGravity = (PlayerPrefs.GetInt("firstGravity", 1) == 0 ? false : true);
 		firstMirror = (PlayerPrefs.GetInt("firstMirror", 1) == 0 ? false : true);
 		firstNitro = (PlayerPrefs.GetInt("firstNitro", 1) == 0 ? false : true);
@@ -249,8 +249,8 @@ public class GameManager : MonoBehaviour
 		opt_carfx = (PlayerPrefs.GetInt("opt_carfx", 1) == 0 ? false : true);
 		opt_carfxexhaust = (PlayerPrefs.GetInt("opt_carfxexhaust", 0) == 0 ? false : true);
 
-		// low-spec initial settings...
-		if (!opt_lowspec)
+		// low-spec initial settings, until the player saves the options...
+		if (PlayerPrefs.GetInt("opt_lowspec", -1) == -1)
 		{	
 			if (gfxVendor.Contains("intel") || gfxVendor == "sis" || 
 					(gfxCard.Contains("geforce") && 

@@ -331,25 +331,25 @@ public class powerup_manager : MonoBehaviour
 			this.pSliderMoveto = @Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.xPositions.Shift());
 			this.pSliderDone = true;
 		}
-		// Each mover eases toward its slot at a rate set by the frame time. The cast to int drops
-		// the fraction every frame.
+		// Each mover eases toward its slot at a rate set by the frame time, rounded up so that it
+		// reaches the slot.
 		if (this.pSuperspinMover < this.pSuperspinMoveto) {
-			this.pSuperspinMover = checked((int)Mathf.Lerp(this.pSuperspinMover, this.pSuperspinMoveto, Time.deltaTime * 6));
+			this.pSuperspinMover = Mathf.CeilToInt(Mathf.Lerp(this.pSuperspinMover, this.pSuperspinMoveto, Time.deltaTime * 6));
 		}
 		if (this.pMirrorMover < this.pMirrorMoveto) {
-			this.pMirrorMover = checked((int)Mathf.Lerp(this.pMirrorMover, this.pMirrorMoveto, Time.deltaTime * 6));
+			this.pMirrorMover = Mathf.CeilToInt(Mathf.Lerp(this.pMirrorMover, this.pMirrorMoveto, Time.deltaTime * 6));
 		}
 		if (this.pNitroMover < this.pNitroMoveto) {
-			this.pNitroMover = checked((int)Mathf.Lerp(this.pNitroMover, this.pNitroMoveto, Time.deltaTime * 6));
+			this.pNitroMover = Mathf.CeilToInt(Mathf.Lerp(this.pNitroMover, this.pNitroMoveto, Time.deltaTime * 6));
 		}
 		if (this.pTeleportMover < this.pTeleportMoveto) {
-			this.pTeleportMover = checked((int)Mathf.Lerp(this.pTeleportMover, this.pTeleportMoveto, Time.deltaTime * 6));
+			this.pTeleportMover = Mathf.CeilToInt(Mathf.Lerp(this.pTeleportMover, this.pTeleportMoveto, Time.deltaTime * 6));
 		}
 		if (this.pGravityMover < this.pGravityMoveto) {
-			this.pGravityMover = checked((int)Mathf.Lerp(this.pGravityMover, this.pGravityMoveto, Time.deltaTime * 6));
+			this.pGravityMover = Mathf.CeilToInt(Mathf.Lerp(this.pGravityMover, this.pGravityMoveto, Time.deltaTime * 6));
 		}
 		if (this.pSliderMover < this.pSliderMoveto) {
-			this.pSliderMover = checked((int)Mathf.Lerp(this.pSliderMover, this.pSliderMoveto, Time.deltaTime * 6));
+			this.pSliderMover = Mathf.CeilToInt(Mathf.Lerp(this.pSliderMover, this.pSliderMoveto, Time.deltaTime * 6));
 		}
 		if (((GameManager.nitroTime > 1f * -1) && GameManager.nitroEnabled)) {
 			if (Input.GetButton("nitro")) {
@@ -360,11 +360,13 @@ public class powerup_manager : MonoBehaviour
 					this.audio_pickupNitro.Play();
 				}
 				// Holding nitro drains the meter by 10 per second and sets the boost multiplier to
-				// 2.5. The meter is clamped at 0, so it never goes negative.
+				// 2.5. The meter is clamped at 0, so it never goes negative, and an empty meter
+				// gives no boost.
 				GameManager.nitroTime -= Time.deltaTime * 10;
 				GameManager.nitro = 2.5F;
 				if (GameManager.nitroTime < 0) {
 					GameManager.nitroTime = 0;
+					GameManager.nitro = 1;
 				}
 			} else {
 				// Released, the meter refills by 2 per second up to a cap of 50. From empty, a

@@ -44,21 +44,25 @@ public class score_manager : MonoBehaviour
                 {
                     GameManager.filterGS = 3;
                     PlayerPrefs.SetInt("filterGS", 3);
+                    game_txt = "Timed - 60sec";
                 }
                 else if (gametime == 120.0)
                 {
                     GameManager.filterGS = 4;
                     PlayerPrefs.SetInt("filterGS", 4);
+                    game_txt = "Timed - 120sec";
                 }
                 else if (gametime == 180.0)
                 {
                     GameManager.filterGS = 5;
                     PlayerPrefs.SetInt("filterGS", 5);
+                    game_txt = "Timed - 180sec";
                 }
                 else if (gametime == 360.0)
                 {
                     GameManager.filterGS = 6;
                     PlayerPrefs.SetInt("filterGS", 6);
+                    game_txt = "Timed - 360sec";
                 }
             }
             else
@@ -68,6 +72,7 @@ public class score_manager : MonoBehaviour
                 {
                     GameManager.filterGS = 7;
                     PlayerPrefs.SetInt("filterGS", 7);
+                    game_txt = "Bubble Bonus";
                 }
                 else
                 {
@@ -76,6 +81,7 @@ public class score_manager : MonoBehaviour
                     {
                         GameManager.filterGS = 8;
                         PlayerPrefs.SetInt("filterGS", 8);
+                        game_txt = "Trick Master";
                     }
                     else
                     {
@@ -84,6 +90,7 @@ public class score_manager : MonoBehaviour
                         {
                             GameManager.filterGS = 9;
                             PlayerPrefs.SetInt("filterGS", 9);
+                            game_txt = "Speed Freak";
                         }
                         else
                         {
@@ -92,6 +99,7 @@ public class score_manager : MonoBehaviour
                             {
                                 GameManager.filterGS = 10;
                                 PlayerPrefs.SetInt("filterGS", 10);
+                                game_txt = "Bonus Roundup";
                             }
                         }
                     }
@@ -700,7 +708,7 @@ public class score_manager : MonoBehaviour
             {
                 GUI.enabled = false;
             }
-            if (GameManager.filterNumber > 0)
+            if (readyPage && GameManager.filterNumber > 0)
             {
                 GUI.enabled = true;
             }
@@ -714,7 +722,7 @@ public class score_manager : MonoBehaviour
                 GameManager.filterNumber -= 20;
                 StartCoroutine_Auto(this.GetScores());
             }
-            if (cur < recs)
+            if (readyPage && cur < recs)
             {
                 GUI.enabled = true;
             }
@@ -730,7 +738,7 @@ public class score_manager : MonoBehaviour
             }
             GUILayout.FlexibleSpace();
             GUI.enabled = true;
-            if ((((((!GameManager.opt_saving) && (!GameManager.scores_saved)) && (GameManager.genScore > 0))) && (GUILayout.Button("Save Score", new GUILayoutOption[] { GUILayout.Width(100f), GUILayout.Height(24f) }))))
+            if ((((((!GameManager.opt_saving) && (!GameManager.scores_saved)) && readyPage && (GameManager.genScore > 0))) && (GUILayout.Button("Save Score", new GUILayoutOption[] { GUILayout.Width(100f), GUILayout.Height(24f) }))))
             {
                 GameManager.instance.playMenuSound("Normal");
                 StartCoroutine_Auto(this.saveScore());
@@ -769,6 +777,7 @@ public class score_manager : MonoBehaviour
     // Saves the score
     public IEnumerator saveScore()
     {
+        readyPage = false;
         yield return StartCoroutine_Auto(this.PostScores());
         StartCoroutine_Auto(this.GetScores());
         yield break;

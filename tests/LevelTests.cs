@@ -167,6 +167,7 @@ public class PickupTests
         Assert.Equal(new Color(0, 0.7f, 1, 0.3f), car.transform.Find("wheelFL").Find("skidmark").GetComponent<TrailRenderer>().material.color);
         Assert.Equal(new[] { "pSuperspin", "pMirror", "pNitro", "pTeleport", "pGravity0", "pSlider" }, GUI.LastFrame.Where(d => d.kind == "Texture").Select(d => d.text));
         Play.Frames(300);
+        Assert.All(GUI.LastFrame.Where(d => d.kind == "Texture"), d => Assert.Equal(0, (Screen.height - int.Parse(d.value)) % 65));
         Assert.True(car.transform.position.x < -30);
         Play.NoErrors();
     }
@@ -182,6 +183,7 @@ public class PickupTests
         Assert.Equal(40, GameManager.nitroTime, 0);
         Play.Frames(300);
         Assert.Equal(0, GameManager.nitroTime);
+        Assert.Equal(1, GameManager.nitro);
         Input.Release("nitro");
         Play.Frames(51);
         Assert.Equal(1, GameManager.nitro);

@@ -19,12 +19,13 @@ public class ScoreTests
     }
 
     [Theory]
-    [InlineData("menu_crazy", "2800")]
-    [InlineData("menu_timed_60", "4300")]
-    public void TheScoreScreenScoresPostsAndListsTheGame(string button, string score)
+    [InlineData("menu_crazy", "2800", "Crazy Games")]
+    [InlineData("menu_timed_60", "4300", "Timed - 60sec")]
+    public void TheScoreScreenScoresPostsAndListsTheGame(string button, string score, string filter)
     {
         PlayToTheScores(button, "", Play.Server());
         Assert.Equal("1. No Name Set  " + score, List());
+        Assert.True(Play.Shown(filter));
         Assert.True(Play.Shown("No Game Stats in Demo."));
         Assert.False(Play.Shown("Save Score"));
         Play.NoErrors();
@@ -47,7 +48,10 @@ public class ScoreTests
         Play.Press("Previous");
         Assert.StartsWith("1. P25  250", List());
 
-        Play.Press("Crazy Games");
+        Assert.Null(GUI.Press("Crazy Games", 1));
+        Play.Frames(1);
+        Assert.False(Play.Control("Next").enabled);
+        Play.Frames(1);
         Assert.Equal("1. P3  30\n2. P2  20\n3. P1  10", List());
         for (int i = 0; i < 9; i++) Play.Press(GUI.LastFrame.Where(d => d.kind == "Button").ElementAt(1).text);
         Assert.StartsWith("1. P25  250", List());

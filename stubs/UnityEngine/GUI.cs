@@ -102,7 +102,7 @@ namespace UnityEngine
 
         public static void Box(Rect position, string text, GUIStyle style) => Record("Box", text, style);
         public static void Label(Rect position, string text, GUIStyle style) => Record("Label", text, style);
-        public static void DrawTexture(Rect position, Texture image) => Record("Texture", image?.name, null);
+        public static void DrawTexture(Rect position, Texture image) => Record("Texture", image?.name, null, position.y.ToString());
         public static void BeginGroup(Rect position) { }
         public static void EndGroup() { }
     }

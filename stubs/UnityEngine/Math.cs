@@ -170,6 +170,7 @@ namespace UnityEngine
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static float Abs(float v) => Math.Abs(v);
         public static float Round(float v) => (float)Math.Round(v, MidpointRounding.ToEven);
+        public static int CeilToInt(float v) => (int)Math.Ceiling(v);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static float Repeat(float t, float length) => t - (float)Math.Floor(t / length) * length;
 
