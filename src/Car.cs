@@ -176,17 +176,11 @@ public class Car : UnityEngine.MonoBehaviour
 		// Wheel and body colliders ignore the main camera's collider so the camera never pushes
 		// the car.
 		UnityEngine.Collider carcol = (UnityEngine.Collider)UnityEngine.Camera.main.gameObject.GetComponent(typeof(UnityEngine.Collider));
-		UnityEngine.Component[] _wheelcollider = this.gameObject.GetComponentsInChildren(typeof(UnityEngine.Collider));
+		foreach (UnityEngine.Collider wheelcollider in this.gameObject.GetComponentsInChildren(typeof(UnityEngine.Collider)))
 		{
-			UnityEngine.Collider _wheelcollider_1;
-			System.Collections.IEnumerator iterator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(_wheelcollider);
-			while (iterator.MoveNext())
+			if (wheelcollider)
 			{
-				_wheelcollider_1 = ((UnityEngine.Collider)(Boo.Lang.Runtime.RuntimeServices.Coerce(iterator.Current, typeof(UnityEngine.Collider))));
-				if (_wheelcollider_1)
-				{
-					UnityEngine.Physics.IgnoreCollision(carcol, _wheelcollider_1);
-				}
+				UnityEngine.Physics.IgnoreCollision(carcol, wheelcollider);
 			}
 		}
 	}
@@ -199,18 +193,18 @@ public class Car : UnityEngine.MonoBehaviour
 			if (UnityEngine.Input.GetButton("Slowmo"))
 			{
 				if (GameManager.gameMode == "timed" || GameManager.gameMode == "crazy")
-					UnityEngine.GUI.Box(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - 128), (float)(UnityEngine.Screen.height - 128), (float)256, (float)128), string.Empty, "slowmo");
+					UnityEngine.GUI.Box(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 128, UnityEngine.Screen.height - 128, 256, 128), string.Empty, "slowmo");
 				else
-					UnityEngine.GUI.Box(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - 128), (float)(UnityEngine.Screen.height - 228), (float)256, (float)128), string.Empty, "slowmo");
+					UnityEngine.GUI.Box(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 128, UnityEngine.Screen.height - 228, 256, 128), string.Empty, "slowmo");
 			}
 			if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.LeftShift) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.RightShift))
 			{
 				if (this.offGround)
 				{
 					if (GameManager.gameMode == "timed" || GameManager.gameMode == "crazy")
-						UnityEngine.GUI.Box(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - 128), (float)(UnityEngine.Screen.height - 128), (float)256, (float)128), string.Empty, "flip");
+						UnityEngine.GUI.Box(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 128, UnityEngine.Screen.height - 128, 256, 128), string.Empty, "flip");
 					else
-						UnityEngine.GUI.Box(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - 128), (float)(UnityEngine.Screen.height - 228), (float)256, (float)128), string.Empty, "flip");
+						UnityEngine.GUI.Box(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 128, UnityEngine.Screen.height - 228, 256, 128), string.Empty, "flip");
 				}
 			}
 		}

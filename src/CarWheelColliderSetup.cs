@@ -16,9 +16,9 @@ public class CarWheelColliderSetup : MonoBehaviour
 	public void Start()
 	{
 		// Both colliders must be active when this runs for the ignore to take effect.
-		Physics.IgnoreCollision( (Collider) w_FL.collider, (Collider) collider );
-		Physics.IgnoreCollision( (Collider) w_FR.collider, (Collider) collider );
-		Physics.IgnoreCollision( (Collider) w_BL.collider, (Collider) collider );
-		Physics.IgnoreCollision( (Collider) w_BR.collider, (Collider) collider );
+		Physics.IgnoreCollision( w_FL.collider, collider );
+		Physics.IgnoreCollision( w_FR.collider, collider );
+		Physics.IgnoreCollision( w_BL.collider, collider );
+		Physics.IgnoreCollision( w_BR.collider, collider );
 	}
 }

@@ -14,8 +14,8 @@ public class CarWheelColliderSetupTrike : MonoBehaviour
 	/// </summary>
 	public void Start()
 	{
-		Physics.IgnoreCollision( (Collider) w_FL.collider, (Collider) collider );
-		Physics.IgnoreCollision( (Collider) w_FR.collider, (Collider) collider );
-		Physics.IgnoreCollision( (Collider) w_M.collider, (Collider) collider );
+		Physics.IgnoreCollision( w_FL.collider, collider );
+		Physics.IgnoreCollision( w_FR.collider, collider );
+		Physics.IgnoreCollision( w_M.collider, collider );
 	}
 }

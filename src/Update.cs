@@ -293,7 +293,7 @@ public class powerup_manager : MonoBehaviour
 			// screen. With a screen height of 600 they are 535, 470, 405 and so on down to 80.
 			// Each power-up takes one slot the first time it is enabled, so at most eight can
 			// claim one.
-			this.xPositions.Add((object)UnityScript.Lang.UnityBuiltins.parseInt(Screen.height - checked(65 * i) * 1.0F));
+			this.xPositions.Add(Screen.height - 65 * i);
 		}
 	}
 
@@ -304,31 +304,31 @@ public class powerup_manager : MonoBehaviour
 		// nitro.
 		if (GameManager.superjumpEnabled && !(this.pSuperspinDone)) {
 			this.pSuperspinMover = -70;
-			this.pSuperspinMoveto = @Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.xPositions.Shift());
+			this.pSuperspinMoveto = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.xPositions.Shift());
 			this.pSuperspinDone = true;
 		}
 		if (GameManager.mirrorEnabled && !(this.pMirrorDone)) {
 			this.pMirrorMover = -70;
-			this.pMirrorMoveto = @Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.xPositions.Shift());
+			this.pMirrorMoveto = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.xPositions.Shift());
 			this.pMirrorDone = true;
 		}
 		if (GameManager.teleportEnabled && !(this.pTeleportDone)) {
 			this.pTeleportMover = -70;
-			this.pTeleportMoveto = @Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.xPositions.Shift());
+			this.pTeleportMoveto = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.xPositions.Shift());
 			this.pTeleportDone = true;
 		}
 		if (GameManager.gravityEnabled && !(this.pGravityDone)) {
 			this.pGravityMover = -70;
-			this.pGravityMoveto = @Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.xPositions.Shift());
+			this.pGravityMoveto = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.xPositions.Shift());
 			this.pGravityDone = true;
 		}
 		if (GameManager.nitroEnabled && !(this.pNitroDone)) {
 			this.pNitroMover = -70;
-			this.pNitroMoveto = @Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.xPositions.Shift());
+			this.pNitroMoveto = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.xPositions.Shift());
 			this.pNitroDone = true;
 		}
 		if (GameManager.sliderEnabled && !(this.pSliderDone)) {
-			this.pSliderMoveto = @Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.xPositions.Shift());
+			this.pSliderMoveto = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(this.xPositions.Shift());
 			this.pSliderDone = true;
 		}
 		// Each mover eases toward its slot at a rate set by the frame time, rounded up so that it
@@ -422,23 +422,23 @@ public class powerup_manager : MonoBehaviour
 		// slot. The icons are 60 pixels tall and the slots 65 apart, which leaves a 5 pixel gap
 		// between them.
 		if (this.pSuperspinMover > -70) {
-			GUI.DrawTexture(new Rect(-40, UnityScript.Lang.UnityBuiltins.parseInt(this.pSuperspinMover), 112, 60), pSuperspin);
+			GUI.DrawTexture(new Rect(-40, this.pSuperspinMover, 112, 60), pSuperspin);
 		}
 		if (this.pMirrorMover > -70) {
-			GUI.DrawTexture(new Rect(-40, UnityScript.Lang.UnityBuiltins.parseInt(this.pMirrorMover), 112, 60), pMirror);
+			GUI.DrawTexture(new Rect(-40, this.pMirrorMover, 112, 60), pMirror);
 		}
 		if (this.pNitroMover > -70) {
-			GUI.DrawTexture(new Rect(-40, UnityScript.Lang.UnityBuiltins.parseInt(this.pNitroMover), 112, 60), pNitro);
+			GUI.DrawTexture(new Rect(-40, this.pNitroMover, 112, 60), pNitro);
 		}
 		if (this.pTeleportMover > -70) {
-			GUI.DrawTexture(new Rect(-40, UnityScript.Lang.UnityBuiltins.parseInt(this.pTeleportMover), 112, 60), pTeleport);
+			GUI.DrawTexture(new Rect(-40, this.pTeleportMover, 112, 60), pTeleport);
 		}
 		if (this.pGravityMover > -70) {
 			// gravity_num stays between 0 and 3, so pGravity needs at least four textures.
-			GUI.DrawTexture(new Rect(-40, UnityScript.Lang.UnityBuiltins.parseInt(this.pGravityMover), 112, 60), pGravity[gravity_num]);
+			GUI.DrawTexture(new Rect(-40, this.pGravityMover, 112, 60), pGravity[gravity_num]);
 		}
 		if (this.pSliderMover > -70) {
-			GUI.DrawTexture(new Rect(-40, UnityScript.Lang.UnityBuiltins.parseInt(this.pSliderMover), 112, 60), pSlider);
+			GUI.DrawTexture(new Rect(-40, this.pSliderMover, 112, 60), pSlider);
 		}
 	}
 

@@ -47,39 +47,39 @@ public class change_car : MonoBehaviour
 
 		switch( GameManager.car_choice){
 			case 1: 
-				car_gui.texture = (Texture) car1; 
+				car_gui.texture = car1; 
 				carGO1.SetActiveRecursively(true);
 			break;
 			case 2: 
-				car_gui.texture = (Texture) car2;
+				car_gui.texture = car2;
 				carGO2.SetActiveRecursively(true);
 			break;
 			case 3: 
-				car_gui.texture = (Texture) car3; 
+				car_gui.texture = car3; 
 				carGO3.SetActiveRecursively(true);
 			break;
 			case 4: 
-				car_gui.texture = (Texture) car4;
+				car_gui.texture = car4;
 				carGO4.SetActiveRecursively(true);
 			break;
 			case 5: 
-				car_gui.texture = (Texture) car5; 
+				car_gui.texture = car5; 
 				carGO5.SetActiveRecursively(true);
 			break;
 			case 6: 
-				car_gui.texture = (Texture) car6;
+				car_gui.texture = car6;
 				carGO6.SetActiveRecursively(true);
 			break;
 			case 7: 
-				car_gui.texture = (Texture) car7; 
+				car_gui.texture = car7; 
 				carGO7.SetActiveRecursively(true);
 			break;
 			case 8: 
-				car_gui.texture = (Texture) car8;
+				car_gui.texture = car8;
 				carGO8.SetActiveRecursively(true);
 			break;
 			case 9: 
-				car_gui.texture = (Texture) car9;
+				car_gui.texture = car9;
 				carGO9.SetActiveRecursively(true);
 			break;
 			

@@ -400,17 +400,17 @@ public class score_manager : MonoBehaviour
         if (scorePostError)
         {
             GUI.skin = mySkin;
-            GUI.Box(new Rect(0f, 0f, ((float)Screen.width), ((float)Screen.height)), string.Empty, "opt_background");
+            GUI.Box(new Rect(0f, 0f, Screen.width, Screen.height), string.Empty, "opt_background");
             int fullScreenX = 150;
             int fullScreenY = 100;
-            GUI.BeginGroup(new Rect(((float)((int)((((float)Screen.width) / 2f) - fullScreenX))), ((float)((int)((((float)Screen.height) / 2f) - fullScreenY))), ((float)(fullScreenX * 2)), ((float)(fullScreenY * 2))));
-            GUILayout.BeginVertical("Box", new GUILayoutOption[] { GUILayout.Width(300f), GUILayout.Height(200f) });
+            GUI.BeginGroup(new Rect((int)(Screen.width / 2f - fullScreenX), (int)(Screen.height / 2f - fullScreenY), fullScreenX * 2, fullScreenY * 2));
+            GUILayout.BeginVertical("Box", GUILayout.Width(300f), GUILayout.Height(200f));
             GUILayout.Space(10f);
             GUILayout.Label("There was an error saving your score.\n\nThere is a problem connecting to the\nContoso scores server.\n\nPlease check your internet connection.", "labelc");
             GUILayout.Space(10f);
-            GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+            GUILayout.BeginHorizontal();
             GUILayout.Space(90f);
-            if (GUILayout.Button("Continue", new GUILayoutOption[] { GUILayout.Width(100f), GUILayout.Height(24f) }))
+            if (GUILayout.Button("Continue", GUILayout.Width(100f), GUILayout.Height(24f)))
             {
                 GameManager.instance.playMenuSound("Normal");
                 scorePostError = false;
@@ -423,7 +423,7 @@ public class score_manager : MonoBehaviour
         else
         {
             GUI.skin = mySkin;
-            GUI.Box(new Rect(0f, 0f, ((float)Screen.width), ((float)Screen.height)), string.Empty, "opt_background");
+            GUI.Box(new Rect(0f, 0f, Screen.width, Screen.height), string.Empty, "opt_background");
             int fullWidth = 800;
             int fullHeight = 600;
             var scaleX = 1f;
@@ -433,41 +433,41 @@ public class score_manager : MonoBehaviour
                 if (Screen.width < fullWidth)
                 {
                     fullWidth = 640;
-                    scaleX = (((float)640) / ((float)800));
+                    scaleX = 640f / 800f;
                 }
                 if (Screen.height < fullHeight)
                 {
                     fullHeight = 480;
-                    scaleY = (((float)480) / ((float)600));
+                    scaleY = 480f / 600f;
                 }
                 GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0, 0, 0), new Vector3(scaleX, scaleY, 1));
             }
             if (((Screen.width > 799) && (Screen.height > 599)))
             {
-                GUI.BeginGroup(new Rect(((float)((int)(((float)(Screen.width / 2)) - 400))), ((float)((int)(((float)(Screen.height / 2)) - 300))), ((float)800), ((float)600)));
+                GUI.BeginGroup(new Rect(Screen.width / 2 - 400, Screen.height / 2 - 300, 800, 600));
             }
-            GUILayout.BeginVertical(new GUILayoutOption[] { GUILayout.Width(((float)800)), GUILayout.Height(((float)600)) });
-            GUILayout.Space(((float)5));
-            GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-            GUILayout.Space(((float)5));
-            GUILayout.BeginVertical("SM_BOX", new GUILayoutOption[] { GUILayout.Width(((float)790)), GUILayout.Height(((float)590)) });
+            GUILayout.BeginVertical(GUILayout.Width(800), GUILayout.Height(600));
+            GUILayout.Space(5);
+            GUILayout.BeginHorizontal();
+            GUILayout.Space(5);
+            GUILayout.BeginVertical("SM_BOX", GUILayout.Width(790), GUILayout.Height(590));
             GUILayout.Label("Personal Game Stats", "labeloptions");
-            GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-            GUILayout.Space(((float)5));
-            GUILayout.BeginVertical("SM_BOX_SMALL", new GUILayoutOption[] { GUILayout.Width(((float)380)), GUILayout.Height(((float)150)) });
-            GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-            GUILayout.Space(((float)10));
+            GUILayout.BeginHorizontal();
+            GUILayout.Space(5);
+            GUILayout.BeginVertical("SM_BOX_SMALL", GUILayout.Width(380), GUILayout.Height(150));
+            GUILayout.BeginHorizontal();
+            GUILayout.Space(10);
             GUILayout.Label(myRank, "scoresfont");
             GUILayout.EndHorizontal();
             GUILayout.EndVertical();
-            GUILayout.BeginVertical("SM_BOX_SMALL", new GUILayoutOption[] { GUILayout.Width(((float)260)), GUILayout.Height(((float)150)) });
-            GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-            GUILayout.Space(((float)10));
+            GUILayout.BeginVertical("SM_BOX_SMALL", GUILayout.Width(260), GUILayout.Height(150));
+            GUILayout.BeginHorizontal();
+            GUILayout.Space(10);
             GUILayout.Label(myStat, "scoresfont");
             GUILayout.EndHorizontal();
             GUILayout.EndVertical();
-            GUILayout.BeginVertical(new GUILayoutOption[] { GUILayout.Width(((float)120)), GUILayout.Height(((float)150)) });
-            GUILayout.Space(((float)10));
+            GUILayout.BeginVertical(GUILayout.Width(120), GUILayout.Height(150));
+            GUILayout.Space(10);
             if (readyPage)
             {
                 GUI.enabled = true;
@@ -476,7 +476,7 @@ public class score_manager : MonoBehaviour
             {
                 GUI.enabled = false;
             }
-            if (GUILayout.Button(scores_txt, new GUILayoutOption[] { GUILayout.Height(((float)24)) }))
+            if (GUILayout.Button(scores_txt, GUILayout.Height(24)))
             {
                 GameManager.instance.playMenuSound("Normal");
                 GameManager.filterHS += 1;
@@ -497,7 +497,7 @@ public class score_manager : MonoBehaviour
                 StartCoroutine_Auto(this.GetScores());
                 PlayerPrefs.SetInt("filterHS", GameManager.filterHS);
             }
-            if (GUILayout.Button(game_txt, new GUILayoutOption[] { GUILayout.Height(((float)24)) }))
+            if (GUILayout.Button(game_txt, GUILayout.Height(24)))
             {
                 GameManager.instance.playMenuSound("Normal");
                 GameManager.filterGS += 1;
@@ -550,7 +550,7 @@ public class score_manager : MonoBehaviour
                 StartCoroutine_Auto(this.GetScores());
                 PlayerPrefs.SetInt("filterGS", GameManager.filterGS);
             }
-            if (GUILayout.Button(cars_txt, new GUILayoutOption[] { GUILayout.Height(((float)24)) }))
+            if (GUILayout.Button(cars_txt, GUILayout.Height(24)))
             {
                 GameManager.instance.playMenuSound("Normal");
                 GameManager.filterC += 1;
@@ -603,7 +603,7 @@ public class score_manager : MonoBehaviour
                 StartCoroutine_Auto(this.GetScores());
                 PlayerPrefs.SetInt("filterC", GameManager.filterC);
             }
-            if (GUILayout.Button(env_txt, new GUILayoutOption[] { GUILayout.Height(((float)24)) }))
+            if (GUILayout.Button(env_txt, GUILayout.Height(24)))
             {
                 GameManager.instance.playMenuSound("Normal");
                 GameManager.filterL += 1;
@@ -664,7 +664,7 @@ public class score_manager : MonoBehaviour
                 StartCoroutine_Auto(this.GetScores());
                 PlayerPrefs.SetInt("filterL", GameManager.filterL);
             }
-            if (GUILayout.Button(tim_txt, new GUILayoutOption[] { GUILayout.Height(((float)24)) }))
+            if (GUILayout.Button(tim_txt, GUILayout.Height(24)))
             {
                 GameManager.instance.playMenuSound("Normal");
                 tim += 1;
@@ -690,16 +690,16 @@ public class score_manager : MonoBehaviour
             }
             GUI.enabled = true;
             GUILayout.EndVertical();
-            GUILayout.Space(((float)5));
+            GUILayout.Space(5);
             GUILayout.EndHorizontal();
-            GUILayout.Space(((float)5));
-            GUILayout.BeginVertical("SM_BOX", new GUILayoutOption[] { GUILayout.Width(((float)780)), GUILayout.Height(((float)385)) });
+            GUILayout.Space(5);
+            GUILayout.BeginVertical("SM_BOX", GUILayout.Width(780), GUILayout.Height(385));
             GUILayout.Label("High Scores", "labeloptions");
-            GUILayout.BeginVertical("SM_BOX_SMALL", new GUILayoutOption[] { GUILayout.Height(((float)330)) });
+            GUILayout.BeginVertical("SM_BOX_SMALL", GUILayout.Height(330));
             GUILayout.Label(myScore, "scoresfont");
             GUILayout.EndVertical();
-            GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-            GUILayout.Space(((float)20));
+            GUILayout.BeginHorizontal();
+            GUILayout.Space(20);
             if (readyPage)
             {
                 GUI.enabled = true;
@@ -716,7 +716,7 @@ public class score_manager : MonoBehaviour
             {
                 GUI.enabled = false;
             }
-            if (GUILayout.Button("Previous", new GUILayoutOption[] { GUILayout.Width(100f), GUILayout.Height(24f) }))
+            if (GUILayout.Button("Previous", GUILayout.Width(100f), GUILayout.Height(24f)))
             {
                 GameManager.instance.playMenuSound("Normal");
                 GameManager.filterNumber -= 20;
@@ -730,7 +730,7 @@ public class score_manager : MonoBehaviour
             {
                 GUI.enabled = false;
             }
-            if (GUILayout.Button("Next", new GUILayoutOption[] { GUILayout.Width(100f), GUILayout.Height(24f) }))
+            if (GUILayout.Button("Next", GUILayout.Width(100f), GUILayout.Height(24f)))
             {
                 GameManager.instance.playMenuSound("Normal");
                 GameManager.filterNumber += 20;
@@ -738,25 +738,25 @@ public class score_manager : MonoBehaviour
             }
             GUILayout.FlexibleSpace();
             GUI.enabled = true;
-            if ((((((!GameManager.opt_saving) && (!GameManager.scores_saved)) && readyPage && (GameManager.genScore > 0))) && (GUILayout.Button("Save Score", new GUILayoutOption[] { GUILayout.Width(100f), GUILayout.Height(24f) }))))
+            if ((((((!GameManager.opt_saving) && (!GameManager.scores_saved)) && readyPage && (GameManager.genScore > 0))) && (GUILayout.Button("Save Score", GUILayout.Width(100f), GUILayout.Height(24f)))))
             {
                 GameManager.instance.playMenuSound("Normal");
                 StartCoroutine_Auto(this.saveScore());
             }
             GUILayout.FlexibleSpace();
-            if (GUILayout.Button("Back To Menu", new GUILayoutOption[] { GUILayout.Width(100f), GUILayout.Height(24f) }))
+            if (GUILayout.Button("Back To Menu", GUILayout.Width(100f), GUILayout.Height(24f)))
             {
                 GameManager.scores_saved = true;
                 GameManager.instance.playMenuSound("Normal");
                 StartCoroutine_Auto(this.doFader("OUT"));
             }
-            GUILayout.Space(((float)20));
+            GUILayout.Space(20);
             GUILayout.EndHorizontal();
             GUILayout.EndVertical();
             GUILayout.EndVertical();
-            GUILayout.Space(((float)5));
+            GUILayout.Space(5);
             GUILayout.EndHorizontal();
-            GUILayout.Space(((float)5));
+            GUILayout.Space(5);
             GUILayout.EndVertical();
             if (((Screen.width > 799) && (Screen.height > 599)))
             {
@@ -770,7 +770,7 @@ public class score_manager : MonoBehaviour
             var tempColor = GUI.color;
             tempColor.a = scAlpha;
             GUI.color = tempColor;
-            GUI.Box(new Rect(0f, 0f, ((float)Screen.width), ((float)Screen.height)), string.Empty, "black");
+            GUI.Box(new Rect(0f, 0f, Screen.width, Screen.height), string.Empty, "black");
         }
     }
 

@@ -17,10 +17,10 @@ public class topIcons : MonoBehaviour
         // hide the indicators. Children must be named exactly bon100, bon500 and bon5000.
         if ((!GameManager.opt_gamebonus) || (GameManager.gameMode == "speed") || (GameManager.gameMode == "1to21"))
         {
-            ((UnityEngine.Component)this).guiTexture.texture = top_noBonus;
-            ((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("bon100")).gameObject.active = false;
-            ((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("bon500")).gameObject.active = false;
-            ((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("bon5000")).gameObject.active = false;
+            guiTexture.texture = top_noBonus;
+            transform.Find("bon100").gameObject.active = false;
+            transform.Find("bon500").gameObject.active = false;
+            transform.Find("bon5000").gameObject.active = false;
         }
     }
 

@@ -1,7 +1,6 @@
 // Stand-in for the script runtime that the converted scripts call (Boo.Lang.Runtime and
 // UnityScript.Lang): dynamic conversions, the script Array and the script built-ins.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -12,9 +11,6 @@ namespace Boo.Lang.Runtime
         public static bool ToBool(object o) => Convert.ToBoolean(o, CultureInfo.InvariantCulture);
         public static float UnboxSingle(object o) => Convert.ToSingle(o, CultureInfo.InvariantCulture);
         public static int UnboxInt32(object o) => Convert.ToInt32(o, CultureInfo.InvariantCulture);
-
-        public static object Coerce(object value, Type toType) =>
-            value == null || toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType, CultureInfo.InvariantCulture);
 
         // The scripts only compare with <=.
         public static object InvokeBinaryOperator(string operatorName, object lhs, object rhs) =>
@@ -43,12 +39,6 @@ namespace UnityScript.Lang
     public static class UnityBuiltins
     {
         public static int parseInt(float value) => (int)value;
-        public static int parseInt(int value) => value;
         public static int parseInt(string value) => int.Parse(value, CultureInfo.InvariantCulture);
-    }
-
-    public static class UnityRuntimeServices
-    {
-        public static IEnumerator GetEnumerator(object o) => ((IEnumerable)o).GetEnumerator();
     }
 }
