@@ -20,8 +20,7 @@ public class BackToMenu : MonoBehaviour
 	}
 	public void Start()
 	{
-		BackToMenu t = this;
-		StartCoroutine(t.doFader("IN"));
+		StartCoroutine(doFader("IN"));
 	}
 	
 	/// <summary>
@@ -53,9 +52,7 @@ public class BackToMenu : MonoBehaviour
 		//  FADER  //
 		if( fader > 0 ){
 			Color newColor = GUI.color;
-			float f;
-			
-			newColor.a = f = fader;
+			newColor.a = fader;
 			GUI.color = newColor;		//set REFERENCE colors just to be safe
 			
 			// Skipped once fader reaches zero, so no invisible box sits over the screen.
@@ -64,12 +61,11 @@ public class BackToMenu : MonoBehaviour
 	}
 	
 		public void OnMouseUp(){
-		BackToMenu t = this;
 		// Latches after the first click so repeated clicks cannot start several fade-outs.
 		if( okToClick ){
 			okToClick = false;
 			GameManager.instance.playMenuSound("Normal");
-			StartCoroutine(t.doFader("OUT"));
+			StartCoroutine(doFader("OUT"));
 		}
 	}
 }

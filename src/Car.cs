@@ -311,8 +311,6 @@ public class Car : UnityEngine.MonoBehaviour
 							// turning torque below applies only above speed 10, which allows
 							// handbrake slides.
 							this.myR.velocity = UnityEngine.Vector3.Lerp(this.myR.velocity, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Time.deltaTime * 5);
-							float _vol;
-							_vol = this.myRM;
 							if (this.myRM > 10)
 							{
 								this.scriptWheelBL.skidWheel(true);
@@ -324,10 +322,10 @@ public class Car : UnityEngine.MonoBehaviour
 							}
 							// Brake volume is raw speed, so it is at least 1 above speed 1, and
 							// the sound stops below 1.
-							this.audio_brakes.audio.volume = _vol;
-							if (this.audio_brakes.audio.isPlaying == false && _vol > 1 && GameManager.instance.can_sfx())
+							this.audio_brakes.audio.volume = this.myRM;
+							if (this.audio_brakes.audio.isPlaying == false && this.myRM > 1 && GameManager.instance.can_sfx())
 								this.audio_brakes.audio.Play();
-							if (_vol < 1)
+							if (this.myRM < 1)
 							{
 								this.audio_brakes.audio.Stop();
 								this.audio_brakes.audio.volume = 0;
@@ -389,15 +387,15 @@ public class Car : UnityEngine.MonoBehaviour
 					}
 					if (GameManager.car_choice == 1)
 					{
-						float _n;
-						_n = this.motorTorque * 0.5F * -1;
+						float exhaustSpeed;
+						exhaustSpeed = this.motorTorque * 0.5F * -1;
 						UnityEngine.Vector3 tempVector2;
 						tempVector2 = this.exhaust_r.localVelocity;
-						tempVector2.z = _n;
+						tempVector2.z = exhaustSpeed;
 						this.exhaust_r.localVelocity = tempVector2;
 						UnityEngine.Vector3 tempVector3;
 						tempVector3 = this.exhaust_l.localVelocity;
-						tempVector3.z = _n;
+						tempVector3.z = exhaustSpeed;
 						this.exhaust_l.localVelocity = tempVector3;
 					}
 				}
@@ -610,13 +608,13 @@ public class Car : UnityEngine.MonoBehaviour
 			}
 			if (this.frontWheelSteering)
 			{
-				float _f;
+				float steerFactor;
 				// The constant is about 1/90, so a steering angle of 90 gives a full sideways look
 				// vector at full input.
-				_f = this.steeringAngle * 0.0111110009F;
+				steerFactor = this.steeringAngle * 0.0111110009F;
 				// The look vector's z shrinks as the x grows, so larger steering turns the front
 				// wheels further toward sideways.
-				this.wheelFL.localRotation = this.wheelFR.localRotation = UnityEngine.Quaternion.LookRotation(new UnityEngine.Vector3(this.steeringInput * _f, 0, 1 + 1 * -1 * UnityEngine.Mathf.Abs(this.steeringInput * _f)));
+				this.wheelFL.localRotation = this.wheelFR.localRotation = UnityEngine.Quaternion.LookRotation(new UnityEngine.Vector3(this.steeringInput * steerFactor, 0, 1 + 1 * -1 * UnityEngine.Mathf.Abs(this.steeringInput * steerFactor)));
 			}
 			// Torque eases from maxTorque/30 at rest toward minTorque/30 as motorSpeed nears
 			// maxMotorSpeed, scaled by throttle. Example: maxTorque 300, minTorque 60, half speed,
@@ -965,9 +963,7 @@ public class Car : UnityEngine.MonoBehaviour
 	{
 		if (this.audio_tyre.isPlaying == false && this.tyreSounds.Length > 0)
 		{
-			int _tid;
-			_tid = UnityEngine.Random.Range(0, this.tyreSounds.Length);
-			this.audio_tyre.clip = this.tyreSounds[_tid];
+			this.audio_tyre.clip = this.tyreSounds[UnityEngine.Random.Range(0, this.tyreSounds.Length)];
 			this.audio_tyre.pitch = 1 + UnityEngine.Random.Range(0.3F * -1, 0.3F);
 			this.audio_tyre.Play();
 		}
@@ -981,27 +977,22 @@ public class Car : UnityEngine.MonoBehaviour
 
 	public void playCrash(string from)
 	{
-		int _tid;
-		_tid = 0;
 		switch (from)
 		{
 			case "big":
 			{
 				// Random.Range with ints excludes the max, so any clip in the list can be picked.
-				_tid = UnityEngine.Random.Range(0, this.crashSoundsBig.Length);
-				this.audio_crash.clip = this.crashSoundsBig[_tid];
+				this.audio_crash.clip = this.crashSoundsBig[UnityEngine.Random.Range(0, this.crashSoundsBig.Length)];
 				break;
 			}
 			case "med":
 			{
-				_tid = UnityEngine.Random.Range(0, this.crashSoundsMed.Length);
-				this.audio_crash.clip = this.crashSoundsMed[_tid];
+				this.audio_crash.clip = this.crashSoundsMed[UnityEngine.Random.Range(0, this.crashSoundsMed.Length)];
 				break;
 			}
 			case "sma":
 			{
-				_tid = UnityEngine.Random.Range(0, this.crashSoundsSmall.Length);
-				this.audio_crash.clip = this.crashSoundsSmall[_tid];
+				this.audio_crash.clip = this.crashSoundsSmall[UnityEngine.Random.Range(0, this.crashSoundsSmall.Length)];
 				break;
 			}
 			default:

@@ -752,10 +752,9 @@ public class GameManager : MonoBehaviour
 	{
 		PlayerPrefs.SetString("uname", nm);
 		uname = nm;
-		WWW www = null;
 		
 		String  myurl="http://games.kestrel.example/stuntmania/change_name.asp?new_name="+WWW.EscapeURL(nm)+"&userid="+WWW.EscapeURL(GameManager.userid);
-		www = new WWW(myurl);
+		WWW www = new WWW(myurl);
 		yield return www;
 	}
 	

@@ -170,13 +170,9 @@ public class Start_Button : MonoBehaviour
 		GameManager.num_bonuses = 0;
 		GameManager.scores_saved = false;
 		
-		float f;
-		
 		// Restores normal downward gravity, since play may have changed Physics.gravity.
-		float newGrav = 9.81f*-1;
 		Vector3 newGravity = Physics.gravity;
-		
-		newGravity.y = f = newGrav;
+		newGravity.y = -9.81f;
 		
 		Physics.gravity = newGravity;
 		GameManager.camcolliding = 0;

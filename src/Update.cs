@@ -12,11 +12,10 @@ public class menu_Challenge_Change_In : MonoBehaviour
 
 	public void OnMouseUp ()
 	{
-		var @this = this;
 		// GameManager.flying blocks a second slide from starting while one is still running, and
 		// no slide starts while the game options are open.
 		if (!(GameManager.opt_gameoptions) && !(GameManager.flying)) {
-			StartCoroutine(@this.fly_back());
+			StartCoroutine(fly_back());
 		}
 	}
 
@@ -71,9 +70,8 @@ public class menu_Challenge_Change_Out : MonoBehaviour
 
 	public void OnMouseUp ()
 	{
-		var @this = this;
 		if (!(GameManager.opt_gameoptions) && !(GameManager.flying)) {
-			StartCoroutine(@this.fly_back());
+			StartCoroutine(fly_back());
 		}
 	}
 
@@ -122,9 +120,8 @@ public class menu_Timed_Change_In : MonoBehaviour
 
 	public void OnMouseUp ()
 	{
-		var @this = this;
 		if (!(GameManager.opt_gameoptions) && !(GameManager.flying)) {
-			StartCoroutine(@this.fly_back());
+			StartCoroutine(fly_back());
 		}
 	}
 
@@ -173,9 +170,8 @@ public class menu_Timed_Change_Out : MonoBehaviour
 
 	public void OnMouseUp ()
 	{
-		var @this = this;
 		if (!(GameManager.opt_gameoptions) && !(GameManager.flying)) {
-			StartCoroutine(@this.fly_back());
+			StartCoroutine(fly_back());
 		}
 	}
 
@@ -389,9 +385,8 @@ public class powerup_manager : MonoBehaviour
 					gravity_num = checked(gravity_num + 1);
 					// Physics.gravity is a global Unity setting, so each change affects every
 					// rigidbody and lasts until it is set again.
-					var raisedY = Physics.gravity.y + 1.0F;
 					var gravity = Physics.gravity;
-					gravity.y = raisedY;
+					gravity.y += 1.0F;
 					Physics.gravity = gravity;
 					if (GameManager.instance.can_sfx()) {
 						audio_pickupGravity.Play();
@@ -403,9 +398,8 @@ public class powerup_manager : MonoBehaviour
 				// gravity_num stops at 0.
 				if (gravity_num > 0) {
 					gravity_num = checked(gravity_num - 1);
-					var loweredY = Physics.gravity.y - 1.0F;
 					var gravity = Physics.gravity;
-					gravity.y = loweredY;
+					gravity.y -= 1.0F;
 					Physics.gravity = gravity;
 					if (GameManager.instance.can_sfx()) {
 						audio_pickupGravity.Play();

@@ -766,9 +766,8 @@ public class score_manager : MonoBehaviour
         if (fader > 0f)
         {
             GUI.matrix = oldInfo;
-            var scAlpha = fader;
             var tempColor = GUI.color;
-            tempColor.a = scAlpha;
+            tempColor.a = fader;
             GUI.color = tempColor;
             GUI.Box(new Rect(0f, 0f, Screen.width, Screen.height), string.Empty, "black");
         }
@@ -873,13 +872,7 @@ public class score_manager : MonoBehaviour
     {
         myScore = "Loading scores, please wait...\n";
         readyPage = false;
-        WWW hs;
-        string data;
-        string[] info;
-        hs = null;
-        data = string.Empty;
-        info = null;
-        hs = new WWW(WhichScores());
+        WWW hs = new WWW(WhichScores());
         yield return hs;
         if ((hs.error != null) || (hs.data.IndexOf("ERROR") > -1))
         {
@@ -887,14 +880,13 @@ public class score_manager : MonoBehaviour
         }
         else
         {
-            data = WWW.UnEscapeURL(hs.data);
-            info = data.ToString().Split('@');
+            string data = WWW.UnEscapeURL(hs.data);
+            string[] info = data.Split('@');
             myScore = info[0];
             cur = int.Parse(info[1]);
             recs = int.Parse(info[2]);
         }
         readyPage = true;
-        hs = null;
         yield break;
     }
 
@@ -915,8 +907,7 @@ public class score_manager : MonoBehaviour
         }
         else
         {
-            WWW hs = null;
-            hs = new WWW("http://games.contoso.example/stuntmania/get_rank_31.asp?gm=" + GameManager.filterGS + "&userid=" + WWW.EscapeURL(PlayerPrefs.GetString("userid")));
+            WWW hs = new WWW("http://games.contoso.example/stuntmania/get_rank_31.asp?gm=" + GameManager.filterGS + "&userid=" + WWW.EscapeURL(PlayerPrefs.GetString("userid")));
             yield return hs;
             if ((hs.error != null) || hs.data.ToString().IndexOf("ERROR") > -1)
             {
@@ -926,7 +917,6 @@ public class score_manager : MonoBehaviour
             {
                 myRank = WWW.UnEscapeURL(hs.data);
             }
-            hs = null;
         }
         yield break;
     }
