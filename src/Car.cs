@@ -387,8 +387,7 @@ public class Car : UnityEngine.MonoBehaviour
 					}
 					if (GameManager.car_choice == 1)
 					{
-						float exhaustSpeed;
-						exhaustSpeed = this.motorTorque * 0.5F * -1;
+						float exhaustSpeed = -this.motorTorque * 0.5F;
 						UnityEngine.Vector3 tempVector2;
 						tempVector2 = this.exhaust_r.localVelocity;
 						tempVector2.z = exhaustSpeed;
@@ -614,7 +613,7 @@ public class Car : UnityEngine.MonoBehaviour
 				steerFactor = this.steeringAngle * 0.0111110009F;
 				// The look vector's z shrinks as the x grows, so larger steering turns the front
 				// wheels further toward sideways.
-				this.wheelFL.localRotation = this.wheelFR.localRotation = UnityEngine.Quaternion.LookRotation(new UnityEngine.Vector3(this.steeringInput * steerFactor, 0, 1 + 1 * -1 * UnityEngine.Mathf.Abs(this.steeringInput * steerFactor)));
+				this.wheelFL.localRotation = this.wheelFR.localRotation = UnityEngine.Quaternion.LookRotation(new UnityEngine.Vector3(this.steeringInput * steerFactor, 0, 1 - UnityEngine.Mathf.Abs(this.steeringInput * steerFactor)));
 			}
 			// Torque eases from maxTorque/30 at rest toward minTorque/30 as motorSpeed nears
 			// maxMotorSpeed, scaled by throttle. Example: maxTorque 300, minTorque 60, half speed,
@@ -637,7 +636,7 @@ public class Car : UnityEngine.MonoBehaviour
 			// Drag is divided by motorTorque, so with no throttle (torque clamped to 1) speed
 			// decays fastest, and under load it decays more slowly. Example: drag 2, torque 1,
 			// step 0.02 removes 4% of motorSpeed per step.
-			this.motorSpeed = this.motorSpeed + this.motorSpeed * -1 * this.motorDrag / this.motorTorque * UnityEngine.Time.deltaTime;
+			this.motorSpeed = this.motorSpeed - this.motorSpeed * this.motorDrag / this.motorTorque * UnityEngine.Time.deltaTime;
 		}
 		else
 		{
@@ -964,7 +963,7 @@ public class Car : UnityEngine.MonoBehaviour
 		if (this.audio_tyre.isPlaying == false && this.tyreSounds.Length > 0)
 		{
 			this.audio_tyre.clip = this.tyreSounds[UnityEngine.Random.Range(0, this.tyreSounds.Length)];
-			this.audio_tyre.pitch = 1 + UnityEngine.Random.Range(0.3F * -1, 0.3F);
+			this.audio_tyre.pitch = 1 + UnityEngine.Random.Range(-0.3F, 0.3F);
 			this.audio_tyre.Play();
 		}
 	}
@@ -1001,7 +1000,7 @@ public class Car : UnityEngine.MonoBehaviour
 				break;
 			}
 		}
-		this.audio_crash.pitch = 1 + UnityEngine.Random.Range(0.3F * -1, 0.3F);
+		this.audio_crash.pitch = 1 + UnityEngine.Random.Range(-0.3F, 0.3F);
 		this.audio_crash.Play();
 	}
 

@@ -205,7 +205,7 @@ public class SmoothFollow : MonoBehaviour {
 			    	if (GameManager.opt_camerarotdampening){
 			    		// Damping chases the car's angular speed, so a spinning car pulls the
 			    		// camera round faster.
-			    		rotationDamping = Mathf.Lerp(rotationDamping, Mathf.Abs(rigidbody.angularVelocity.magnitude), Time.deltaTime*1);
+			    		rotationDamping = Mathf.Lerp(rotationDamping, Mathf.Abs(rigidbody.angularVelocity.magnitude), Time.deltaTime);
 			    	}		    	
 			      distance = 4;
 			      height = 1.5f + hDiff;

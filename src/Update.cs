@@ -25,20 +25,20 @@ public class menu_Challenge_Change_In : MonoBehaviour
 		GameManager.flying = true;
 		// The lerp aims at -3 but the loop stops at -1, so the panel passes the exit point in
 		// finite time. Aiming exactly at -1 would only approach it.
-		for (; this.menuChallenge.localPosition.x > 1f * -1; ) {
+		while (this.menuChallenge.localPosition.x > -1f) {
 			Vector3 position = this.menuChallenge.localPosition;
-			position.x = Mathf.Lerp(position.x, 3f * -1, Time.deltaTime * 2);
+			position.x = Mathf.Lerp(position.x, -3f, Time.deltaTime * 2);
 			this.menuChallenge.localPosition = position;
 			yield return null;
 		}
 		{
 			// Snaps the panel to exactly -1 after the overshooting lerp.
 			Vector3 position = this.menuChallenge.localPosition;
-			position.x = 1f * -1;
+			position.x = -1f;
 			this.menuChallenge.localPosition = position;
 		}
 		// Same approach for the incoming panel: it aims at 0.2 and stops at 0, then snaps to 0.
-		for (; this.menuMain.localPosition.x < 0f; ) {
+		while (this.menuMain.localPosition.x < 0f) {
 			Vector3 position = this.menuMain.localPosition;
 			position.x = Mathf.Lerp(position.x, 0.2f, Time.deltaTime * 12);
 			this.menuMain.localPosition = position;
@@ -79,18 +79,18 @@ public class menu_Challenge_Change_Out : MonoBehaviour
 	{
 		GameManager.flying = true;
 		GameManager.instance.playMenuSound(@"Swoosh");
-		for (; this.menuMain.localPosition.x > 1f * -1; ) {
+		while (this.menuMain.localPosition.x > -1f) {
 			Vector3 position = this.menuMain.localPosition;
-			position.x = Mathf.Lerp(position.x, 3f * -1, Time.deltaTime * 2);
+			position.x = Mathf.Lerp(position.x, -3f, Time.deltaTime * 2);
 			this.menuMain.localPosition = position;
 			yield return null;
 		}
 		{
 			Vector3 position = this.menuMain.localPosition;
-			position.x = 1f * -1;
+			position.x = -1f;
 			this.menuMain.localPosition = position;
 		}
-		for (; this.menuChallenge.localPosition.x < 0f; ) {
+		while (this.menuChallenge.localPosition.x < 0f) {
 			Vector3 position = this.menuChallenge.localPosition;
 			position.x = Mathf.Lerp(position.x, 0.2f, Time.deltaTime * 12);
 			this.menuChallenge.localPosition = position;
@@ -129,18 +129,18 @@ public class menu_Timed_Change_In : MonoBehaviour
 	{
 		GameManager.flying = true;
 		GameManager.instance.playMenuSound(@"Swoosh");
-		for (; this.menuTimed.localPosition.x > 1f * -1; ) {
+		while (this.menuTimed.localPosition.x > -1f) {
 			Vector3 position = this.menuTimed.localPosition;
-			position.x = Mathf.Lerp(position.x, 3f * -1, Time.deltaTime * 2);
+			position.x = Mathf.Lerp(position.x, -3f, Time.deltaTime * 2);
 			this.menuTimed.localPosition = position;
 			yield return null;
 		}
 		{
 			Vector3 position = this.menuTimed.localPosition;
-			position.x = 1f * -1;
+			position.x = -1f;
 			this.menuTimed.localPosition = position;
 		}
-		for (; this.menuMain.localPosition.x < 0f; ) {
+		while (this.menuMain.localPosition.x < 0f) {
 			Vector3 position = this.menuMain.localPosition;
 			position.x = Mathf.Lerp(position.x, 0.2f, Time.deltaTime * 12);
 			this.menuMain.localPosition = position;
@@ -179,18 +179,18 @@ public class menu_Timed_Change_Out : MonoBehaviour
 	{
 		GameManager.flying = true;
 		GameManager.instance.playMenuSound(@"Swoosh");
-		for (; this.menuMain.localPosition.x > 1f * -1; ) {
+		while (this.menuMain.localPosition.x > -1f) {
 			Vector3 position = this.menuMain.localPosition;
-			position.x = Mathf.Lerp(position.x, 3f * -1, Time.deltaTime * 2);
+			position.x = Mathf.Lerp(position.x, -3f, Time.deltaTime * 2);
 			this.menuMain.localPosition = position;
 			yield return null;
 		}
 		{
 			Vector3 position = this.menuMain.localPosition;
-			position.x = 1f * -1;
+			position.x = -1f;
 			this.menuMain.localPosition = position;
 		}
-		for (; this.menuTimed.localPosition.x < 0f; ) {
+		while (this.menuTimed.localPosition.x < 0f) {
 			Vector3 position = this.menuTimed.localPosition;
 			position.x = Mathf.Lerp(position.x, 0.2f, Time.deltaTime * 12);
 			this.menuTimed.localPosition = position;
@@ -284,7 +284,7 @@ public class powerup_manager : MonoBehaviour
 
 	public void Start ()
 	{
-		for (int i = 1; i < 9; i = checked(i + 1)) {
+		for (int i = 1; i < 9; i++) {
 			// Builds eight icon slots spaced 65 pixels apart, counting up from the bottom of the
 			// screen. With a screen height of 600 they are 535, 470, 405 and so on down to 80.
 			// Each power-up takes one slot the first time it is enabled, so at most eight can
@@ -347,7 +347,7 @@ public class powerup_manager : MonoBehaviour
 		if (this.pSliderMover < this.pSliderMoveto) {
 			this.pSliderMover = Mathf.CeilToInt(Mathf.Lerp(this.pSliderMover, this.pSliderMoveto, Time.deltaTime * 6));
 		}
-		if (((GameManager.nitroTime > 1f * -1) && GameManager.nitroEnabled)) {
+		if (((GameManager.nitroTime > -1f) && GameManager.nitroEnabled)) {
 			if (Input.GetButton("nitro")) {
 				// nitroPlayed makes the sound play once per press. It is cleared only when the
 				// button is released.
@@ -382,7 +382,7 @@ public class powerup_manager : MonoBehaviour
 			// counts these steps and allows at most three.
 			if (Input.GetKeyDown(KeyCode.LeftBracket) || Input.GetButtonDown("Gravity Down")) {
 				if (gravity_num < 3) {
-					gravity_num = checked(gravity_num + 1);
+					gravity_num++;
 					// Physics.gravity is a global Unity setting, so each change affects every
 					// rigidbody and lasts until it is set again.
 					var gravity = Physics.gravity;
@@ -397,7 +397,7 @@ public class powerup_manager : MonoBehaviour
 				// "Gravity Up" undoes one step and cannot go below the starting value, because
 				// gravity_num stops at 0.
 				if (gravity_num > 0) {
-					gravity_num = checked(gravity_num - 1);
+					gravity_num--;
 					var gravity = Physics.gravity;
 					gravity.y -= 1.0F;
 					Physics.gravity = gravity;
@@ -467,7 +467,7 @@ public class teleport_Spin_Arrows : MonoBehaviour
 	{
 		// The arrows turn about the x axis at 10 degrees per second, in the opposite direction to
 		// the middle piece, which turns at 60.
-		transform.Rotate(Time.deltaTime * -1 * 10f, 0, 0);
+		transform.Rotate(Time.deltaTime * -10f, 0, 0);
 	}
 
 	public void Main ()

@@ -110,7 +110,7 @@ public class Wheel : MonoBehaviour {
 
       // compression factor is a number that increases or decreases the forces depending on how compressed the
       // spring is
-      float compressionFactor = hit.distance / (suspensionRange + wheelRadius) * -1 + 1;
+      float compressionFactor = 1 - hit.distance / (suspensionRange + wheelRadius);
 
       // the spring force
       Vector3 suspensionForceVector = -transform.TransformDirection(Vector3.down) * compressionFactor * suspensionForce;
@@ -124,7 +124,7 @@ public class Wheel : MonoBehaviour {
       // sliding.
       localAttachPointVelocityVertical.z = localAttachPointVelocityVertical.x = 0;
       Vector3 attachPointVelocityVertical = transform.TransformDirection(localAttachPointVelocityVertical);
-      Vector3 suspensionDamping = attachPointVelocityVertical * (suspensionDamp * -1);
+      Vector3 suspensionDamping = attachPointVelocityVertical * -suspensionDamp;
 
       // the velocity difference between the forward wheel velocity(speed) and
       // the forward movement of the chassis
@@ -134,13 +134,13 @@ public class Wheel : MonoBehaviour {
       float wantedForwardFriction = Mathf.Lerp(forwardFriction, forwardSlipFriction, forwardSlip * forwardSlip);
 
       // multiplayer by the compression factor
-      wantedForwardFriction = Mathf.Lerp(wantedForwardFriction, wantedForwardFriction * compressionFactor * 1, compressionFrictionFactor);
+      wantedForwardFriction = Mathf.Lerp(wantedForwardFriction, wantedForwardFriction * compressionFactor, compressionFrictionFactor);
 
       // smoothen the value to prevent physics chaos
       usedForwardFriction = Mathf.Lerp(usedForwardFriction, wantedForwardFriction, lerpFactor);
 
       // Forward Friction calculation
-      Vector3 forwardFrictionVector = transform.TransformDirection(new Vector3(0, 0, normalizedForwardSpeed * -1)) * usedForwardFriction;
+      Vector3 forwardFrictionVector = transform.TransformDirection(new Vector3(0, 0, -normalizedForwardSpeed)) * usedForwardFriction;
 
       // Slip blends a force ratio with a velocity ratio. The square of it picks slip friction on
       // the next step.
@@ -148,16 +148,16 @@ public class Wheel : MonoBehaviour {
 
       float sidewaysSpeed = localAttachPointVelocity.x;
       float wantedSideFriction = Mathf.Lerp(sidewaysFriction, sidewaysSlipFriction, sideSlip * sideSlip);
-      wantedSideFriction = Mathf.Lerp(wantedSideFriction, wantedSideFriction * compressionFactor * 1, compressionFrictionFactor);
+      wantedSideFriction = Mathf.Lerp(wantedSideFriction, wantedSideFriction * compressionFactor, compressionFrictionFactor);
 
       if (frictionSmoothing > 0) usedSideFriction = Mathf.Lerp(usedSideFriction, wantedSideFriction, Time.deltaTime / frictionSmoothing);
       else usedSideFriction = wantedSideFriction;
 
-      Vector3 sidewaysFrictionVector = transform.TransformDirection(new Vector3(sidewaysSpeed * -1, 0, 0)) * usedSideFriction;
+      Vector3 sidewaysFrictionVector = transform.TransformDirection(new Vector3(-sidewaysSpeed, 0, 0)) * usedSideFriction;
 
       sideSlip = Mathf.Lerp((sidewaysFrictionVector.magnitude / sidewaysSlipForce), (sidewaysSpeed / sidewaysSlipVelocity), sidewaysStiffnessFactor);
 
-      Vector3 sidewaysDampingVector = attachPointVelocityVertical * (sidewaysDamp * -1);
+      Vector3 sidewaysDampingVector = attachPointVelocityVertical * -sidewaysDamp;
       // Nitro scales only the forward friction force.
       parent.AddForceAtPosition(suspensionForceVector + suspensionDamping + forwardFrictionVector*GameManager.nitro + sidewaysFrictionVector + sidewaysDampingVector, hit.point);
 
