@@ -120,9 +120,6 @@ public class Car : UnityEngine.MonoBehaviour
 	public float myRM;
 	public float RAM;
 	private int numHits = 0;
-	public Car()
-	{
-	}
 
 	public void Awake()
 	{

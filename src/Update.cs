@@ -6,9 +6,6 @@ public class menu_Challenge_Change_In : MonoBehaviour
 {
 	public Transform menuChallenge;
 	public Transform menuMain;
-	public menu_Challenge_Change_In ()
-	{
-	}
 
 	public void OnMouseUp ()
 	{
@@ -54,19 +51,12 @@ public class menu_Challenge_Change_In : MonoBehaviour
 		GameManager.instance.playMenuSound(@"Smack");
 		GameManager.flying = false;
 	}
-
-	public void Main ()
-	{
-	}
 }
 [System.Serializable]
 public class menu_Challenge_Change_Out : MonoBehaviour
 {
 	public Transform menuChallenge;
 	public Transform menuMain;
-	public menu_Challenge_Change_Out ()
-	{
-	}
 
 	public void OnMouseUp ()
 	{
@@ -104,19 +94,12 @@ public class menu_Challenge_Change_Out : MonoBehaviour
 		GameManager.instance.playMenuSound(@"Smack");
 		GameManager.flying = false;
 	}
-
-	public void Main ()
-	{
-	}
 }
 [System.Serializable]
 public class menu_Timed_Change_In : MonoBehaviour
 {
 	public Transform menuTimed;
 	public Transform menuMain;
-	public menu_Timed_Change_In ()
-	{
-	}
 
 	public void OnMouseUp ()
 	{
@@ -154,19 +137,12 @@ public class menu_Timed_Change_In : MonoBehaviour
 		GameManager.instance.playMenuSound(@"Smack");
 		GameManager.flying = false;
 	}
-
-	public void Main ()
-	{
-	}
 }
 [System.Serializable]
 public class menu_Timed_Change_Out : MonoBehaviour
 {
 	public Transform menuTimed;
 	public Transform menuMain;
-	public menu_Timed_Change_Out ()
-	{
-	}
 
 	public void OnMouseUp ()
 	{
@@ -204,18 +180,10 @@ public class menu_Timed_Change_Out : MonoBehaviour
 		GameManager.instance.playMenuSound(@"Smack");
 		GameManager.flying = false;
 	}
-
-	public void Main ()
-	{
-	}
 }
 [System.Serializable]
 public class menu_carSpin : MonoBehaviour
 {
-	public menu_carSpin ()
-	{
-	}
-
 	public void Update ()
 	{
 		// The rotation is read from and written back to GameManager, so the car's spin angle is
@@ -224,25 +192,13 @@ public class menu_carSpin : MonoBehaviour
 		transform.Rotate(Vector3.up * Time.deltaTime * 25f);
 		GameManager.car_spin = transform.rotation;
 	}
-
-	public void Main ()
-	{
-	}
 }
 [System.Serializable]
 public class menu_envSpin : MonoBehaviour
 {
-	public menu_envSpin ()
-	{
-	}
-
 	public void Update ()
 	{
 		transform.Rotate(Vector3.up * Time.deltaTime * 2f);
-	}
-
-	public void Main ()
-	{
 	}
 }
 [System.Serializable]
@@ -278,9 +234,6 @@ public class powerup_manager : MonoBehaviour
 	public AudioSource audio_pickupNitro;
 	bool nitroPlayed = false;
 	int gravity_num = 0;
-	public powerup_manager ()
-	{
-	}
 
 	public void Start ()
 	{
@@ -435,58 +388,30 @@ public class powerup_manager : MonoBehaviour
 			GUI.DrawTexture(new Rect(-40, this.pSliderMover, 112, 60), pSlider);
 		}
 	}
-
-	public void Main ()
-	{
-	}
 }
 [System.Serializable]
 public class powerup_spin : MonoBehaviour
 {
-	public powerup_spin ()
-	{
-	}
-
 	public void Update ()
 	{
 		transform.Rotate(Vector3.up * Time.deltaTime * 80f);
-	}
-
-	public void Main ()
-	{
 	}
 }
 [System.Serializable]
 public class teleport_Spin_Arrows : MonoBehaviour
 {
-	public teleport_Spin_Arrows ()
-	{
-	}
-
 	public void Update ()
 	{
 		// The arrows turn about the x axis at 10 degrees per second, in the opposite direction to
 		// the middle piece, which turns at 60.
 		transform.Rotate(Time.deltaTime * -10f, 0, 0);
 	}
-
-	public void Main ()
-	{
-	}
 }
 [System.Serializable]
 public class teleport_Spin_MIddle : MonoBehaviour
 {
-	public teleport_Spin_MIddle ()
-	{
-	}
-
 	public void Update ()
 	{
 		transform.Rotate(Time.deltaTime * 60f, 0, 0);
-	}
-
-	public void Main ()
-	{
 	}
 }

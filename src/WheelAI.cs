@@ -9,7 +9,4 @@ public class WheelAI : MonoBehaviour {
   public void OnCollisionEnter(Collision collision) {
     Debug.Log("wheel hit: " + collision.collider.name + "   " + Time.time);
   }
-
-  public void Main() {
-  }
 }

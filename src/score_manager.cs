@@ -921,8 +921,4 @@ public class score_manager : MonoBehaviour
         yield break;
     }
 
-    public void Main()
-    {
-    }
-
 }

@@ -7,10 +7,6 @@ public class topIcons : MonoBehaviour
     /// </summary>
     public Texture2D top_noBonus;
     
-    public topIcons()
-    {
-    }
-
     public void Start()
     {
         // Runs once at scene start, so changing the option or mode afterwards does not restore or
@@ -22,9 +18,5 @@ public class topIcons : MonoBehaviour
             transform.Find("bon500").gameObject.active = false;
             transform.Find("bon5000").gameObject.active = false;
         }
-    }
-
-    public void Main()
-    {
     }
 }
