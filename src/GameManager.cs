@@ -308,7 +308,7 @@ public class GameManager : MonoBehaviour
 	public void OnGUI()
 	{
 		GUI.skin = mySkin ;
-		Matrix4x4 sava = GUI.matrix ;
+		Matrix4x4 oldMatrix = GUI.matrix ;
 
 		// put the game options into a little window....
 		if (opt_gameoptions)
@@ -739,7 +739,7 @@ public class GameManager : MonoBehaviour
 		
 		if (fader > 0)
 		{
-			GUI.matrix = sava;
+			GUI.matrix = oldMatrix;
 			Color faderColor = GUI.color;
 			faderColor.a = fader ;
 			GUI.color = faderColor;

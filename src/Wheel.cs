@@ -196,9 +196,9 @@ public class Wheel : MonoBehaviour {
 		}
 	}
   
-  public void skidWheel (bool onnn) {
+  public void skidWheel (bool on) {
   	if (mySkidTrail){
-	  	if (onnn){
+	  	if (on){
 			mySkidTrail.emitTime = 1;
 			mySkidTrail.emit = true;
 		}else{

@@ -81,7 +81,7 @@ public class instructionsGUI : MonoBehaviour {
 		GUI.skin = mySkin;
 		// The incoming matrix is saved here so the fade overlay can be drawn without the
 		// small-screen scaling.
-		Matrix4x4 temp = GUI.matrix;
+		Matrix4x4 oldMatrix = GUI.matrix;
 		float ratioX = 1.0f, ratioY = 1.0f;
 		// The layout is built for an 800 by 500 area. On a smaller screen, each too-small axis
 		// gets a fixed shrink: 640/800 gives 0.8 wide, and 480/500 gives 0.96 tall. These factors
@@ -361,7 +361,7 @@ public class instructionsGUI : MonoBehaviour {
 			// Restoring the saved matrix makes the full-screen box cover the real screen size;
 			// under the shrink matrix a box of Screen.width by Screen.height would be scaled down
 			// too.
-			GUI.matrix = temp;
+			GUI.matrix = oldMatrix;
 			Color faderColor = GUI.color;
 			faderColor.a = fader;
 			GUI.color = faderColor;

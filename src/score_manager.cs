@@ -237,86 +237,86 @@ public class score_manager : MonoBehaviour
         else
         {
             string carid = string.Empty;
-            var num1 = GameManager.car_choice;
-            if (num1 == 1)
+            var carChoice = GameManager.car_choice;
+            if (carChoice == 1)
             {
                 carid = "RAZOR";
             }
-            else if (num1 == 2)
+            else if (carChoice == 2)
             {
                 carid = "BUZZ";
             }
-            else if (num1 == 3)
+            else if (carChoice == 3)
             {
                 carid = "FLAME";
             }
-            else if (num1 == 4)
+            else if (carChoice == 4)
             {
                 carid = "TRUK";
             }
-            else if (num1 == 5)
+            else if (carChoice == 5)
             {
                 carid = "TRIKE";
             }
-            else if (num1 == 6)
+            else if (carChoice == 6)
             {
                 carid = "THE GENERAL";
             }
-            else if (num1 == 7)
+            else if (carChoice == 7)
             {
                 carid = "HUMMER";
             }
-            else if (num1 == 8)
+            else if (carChoice == 8)
             {
                 carid = "ZORG";
             }
-            else if (num1 == 9)
+            else if (carChoice == 9)
             {
                 carid = "STRIKER";
             }
             string levelid = string.Empty;
-            var num2 = GameManager.env_choice;
-            if (num2 == 1)
+            var envChoice = GameManager.env_choice;
+            if (envChoice == 1)
             {
                 levelid = "TRIXTER PARK";
             }
-            else if (num2 == 2)
+            else if (envChoice == 2)
             {
                 levelid = "DIRT ZONE";
             }
-            else if (num2 == 3)
+            else if (envChoice == 3)
             {
                 levelid = "CONSTRUCTION CITY";
             }
-            else if (num2 == 4)
+            else if (envChoice == 4)
             {
                 levelid = "PINBALL HEAVEN";
             }
-            else if (num2 == 5)
+            else if (envChoice == 5)
             {
                 levelid = "BOXED IN";
             }
-            else if (num2 == 6)
+            else if (envChoice == 6)
             {
                 levelid = "CLEAN YOUR ROOM";
             }
-            else if (num2 == 7)
+            else if (envChoice == 7)
             {
                 levelid = "CASTLE KEEP";
             }
-            else if (num2 == 8)
+            else if (envChoice == 8)
             {
                 levelid = "EGYPTIAN SANDS";
             }
-            else if (num2 == 9)
+            else if (envChoice == 9)
             {
                 levelid = "ORIENTAL EXPRESS";
             }
-            else if (num2 == 10)
+            else if (envChoice == 10)
             {
                 levelid = "LUNAR BASE";
             }
-            else if (num2 == 11)
+            else if (envChoice == 11)
             {
                 levelid = "SAND BOX";
             }
@@ -396,7 +396,7 @@ public class score_manager : MonoBehaviour
 
     public void OnGUI()
     {
-        var oldInfo = GUI.matrix;
+        var oldMatrix = GUI.matrix;
         if (scorePostError)
         {
             GUI.skin = mySkin;
@@ -484,12 +484,12 @@ public class score_manager : MonoBehaviour
                 {
                    GameManager.filterHS = 0;
                 }
-                var num1 = GameManager.filterHS;
-                if (num1 == 0)
+                var scoresFilter = GameManager.filterHS;
+                if (scoresFilter == 0)
                 {
                     scores_txt = "All Scores";
                 }
-                else if (num1 == 1)
+                else if (scoresFilter == 1)
                 {
                     scores_txt = "My Scores";
                 }
@@ -505,44 +505,44 @@ public class score_manager : MonoBehaviour
                 {
                     GameManager.filterGS = 1;
                 }
-                var num2 = GameManager.filterGS;
-                if (num2 == 1)
+                var gameFilter = GameManager.filterGS;
+                if (gameFilter == 1)
                 {
                     game_txt = "Crazy Games";
                 }
-                else if (num2 == 2)
+                else if (gameFilter == 2)
                 {
                     game_txt = "All Timed Games";
                 }
-                else if (num2 == 3)
+                else if (gameFilter == 3)
                 {
                     game_txt = "Timed - 60sec";
                 }
-                else if (num2 == 4)
+                else if (gameFilter == 4)
                 {
                     game_txt = "Timed - 120sec";
                 }
-                else if (num2 == 5)
+                else if (gameFilter == 5)
                 {
                     game_txt = "Timed - 180sec";
                 }
-                else if (num2 == 6)
+                else if (gameFilter == 6)
                 {
                     game_txt = "Timed - 360sec";
                 }
-                else if (num2 == 7)
+                else if (gameFilter == 7)
                 {
                     game_txt = "Bubble Bonus";
                 }
-                else if (num2 == 8)
+                else if (gameFilter == 8)
                 {
                     game_txt = "Trick Master";
                 }
-                else if (num2 == 9)
+                else if (gameFilter == 9)
                 {
                     game_txt = "Speed Freak";
                 }
-                else if (num2 == 10)
+                else if (gameFilter == 10)
                 {
                     game_txt = "Bonus Roundup";
                 }
@@ -558,44 +558,44 @@ public class score_manager : MonoBehaviour
                 {
                     GameManager.filterC = 0;
                 }
-                var num3 = GameManager.filterC;
-                if (num3 == 0)
+                var carFilter = GameManager.filterC;
+                if (carFilter == 0)
                 {
                     cars_txt = "All Cars";
                 }
-                else if (num3 == 1)
+                else if (carFilter == 1)
                 {
                     cars_txt = "Razor";
                 }
-                else if (num3 == 2)
+                else if (carFilter == 2)
                 {
                     cars_txt = "Buzz";
                 }
-                else if (num3 == 3)
+                else if (carFilter == 3)
                 {
                     cars_txt = "Flame";
                 }
-                else if (num3 == 4)
+                else if (carFilter == 4)
                 {
                     cars_txt = "Truk";
                 }
-                else if (num3 == 5)
+                else if (carFilter == 5)
                 {
                     cars_txt = "Trike";
                 }
-                else if (num3 == 6)
+                else if (carFilter == 6)
                 {
                     cars_txt = "The General";
                 }
-                else if (num3 == 7)
+                else if (carFilter == 7)
                 {
                     cars_txt = "Hummer";
                 }
-                else if (num3 == 8)
+                else if (carFilter == 8)
                 {
                     cars_txt = "Zorg";
                 }
-                else if (num3 == 9)
+                else if (carFilter == 9)
                 {
                     cars_txt = "Striker";
                 }
@@ -611,52 +611,52 @@ public class score_manager : MonoBehaviour
                 {
                     GameManager.filterL = 0;
                 }
-                var num4 = GameManager.filterL;
-                if (num4 == 0)
+                var levelFilter = GameManager.filterL;
+                if (levelFilter == 0)
                 {
                     env_txt = "All Levels";
                 }
-                else if (num4 == 1)
+                else if (levelFilter == 1)
                 {
                     env_txt = "Trixter Park";
                 }
-                else if (num4 == 2)
+                else if (levelFilter == 2)
                 {
                     env_txt = "Dirt Zone";
                 }
-                else if (num4 == 3)
+                else if (levelFilter == 3)
                 {
                     env_txt = "Construction City";
                 }
-                else if (num4 == 4)
+                else if (levelFilter == 4)
                 {
                     env_txt = "Pinball Heaven";
                 }
-                else if (num4 == 5)
+                else if (levelFilter == 5)
                 {
                     env_txt = "Boxed In";
                 }
-                else if (num4 == 6)
+                else if (levelFilter == 6)
                 {
                     env_txt = "Clean Your Room";
                 }
-                else if (num4 == 7)
+                else if (levelFilter == 7)
                 {
                     env_txt = "Castle Keep";
                 }
-                else if (num4 == 8)
+                else if (levelFilter == 8)
                 {
                     env_txt = "Egyptian Sands";
                 }
-                else if (num4 == 9)
+                else if (levelFilter == 9)
                 {
                     env_txt = "Oriental Express";
                 }
-                else if (num4 == 10)
+                else if (levelFilter == 10)
                 {
                     env_txt = "Luna Base";
                 }
-                else if (num4 == 11)
+                else if (levelFilter == 11)
                 {
                     env_txt = "Sand Box";
                 }
@@ -672,16 +672,16 @@ public class score_manager : MonoBehaviour
                 {
                     tim = 0;
                 }
-                var num = tim;
-                if (num == 0)
+                var timeFilter = tim;
+                if (timeFilter == 0)
                 {
                     tim_txt = "All Times";
                 }
-                else if (num == 1)
+                else if (timeFilter == 1)
                 {
                     tim_txt = "Day Time";
                 }
-                else if (num == 2)
+                else if (timeFilter == 2)
                 {
                     tim_txt = "Night Time";
                 }
@@ -765,7 +765,7 @@ public class score_manager : MonoBehaviour
         }
         if (fader > 0f)
         {
-            GUI.matrix = oldInfo;
+            GUI.matrix = oldMatrix;
             var tempColor = GUI.color;
             tempColor.a = fader;
             GUI.color = tempColor;
