@@ -18,7 +18,7 @@ public class menu_Challenge_Change_In : MonoBehaviour
 
 	public IEnumerator fly_back ()
 	{
-		GameManager.instance.playMenuSound(@"Swoosh");
+		GameManager.instance.playMenuSound("Swoosh");
 		GameManager.flying = true;
 		// The lerp aims at -3 but the loop stops at -1, so the panel passes the exit point in
 		// finite time. Aiming exactly at -1 would only approach it.
@@ -48,7 +48,7 @@ public class menu_Challenge_Change_In : MonoBehaviour
 		}
 		// flying is cleared only after both panels are in place. If this coroutine is stopped
 		// early, the flag stays set and blocks all further slides.
-		GameManager.instance.playMenuSound(@"Smack");
+		GameManager.instance.playMenuSound("Smack");
 		GameManager.flying = false;
 	}
 }

@@ -428,7 +428,7 @@ public class score_manager : MonoBehaviour
             int fullHeight = 600;
             var scaleX = 1f;
             var scaleY = 1f;
-            if (((Screen.width < fullWidth) || (Screen.height < fullHeight)))
+            if (Screen.width < fullWidth || Screen.height < fullHeight)
             {
                 if (Screen.width < fullWidth)
                 {
@@ -442,7 +442,7 @@ public class score_manager : MonoBehaviour
                 }
                 GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0, 0, 0), new Vector3(scaleX, scaleY, 1));
             }
-            if (((Screen.width > 799) && (Screen.height > 599)))
+            if (Screen.width > 799 && Screen.height > 599)
             {
                 GUI.BeginGroup(new Rect(Screen.width / 2 - 400, Screen.height / 2 - 300, 800, 600));
             }
@@ -738,7 +738,7 @@ public class score_manager : MonoBehaviour
             }
             GUILayout.FlexibleSpace();
             GUI.enabled = true;
-            if ((((((!GameManager.opt_saving) && (!GameManager.scores_saved)) && readyPage && (GameManager.genScore > 0))) && (GUILayout.Button("Save Score", GUILayout.Width(100f), GUILayout.Height(24f)))))
+            if (!GameManager.opt_saving && !GameManager.scores_saved && readyPage && GameManager.genScore > 0 && GUILayout.Button("Save Score", GUILayout.Width(100f), GUILayout.Height(24f)))
             {
                 GameManager.instance.playMenuSound("Normal");
                 StartCoroutine_Auto(this.saveScore());
@@ -758,7 +758,7 @@ public class score_manager : MonoBehaviour
             GUILayout.EndHorizontal();
             GUILayout.Space(5);
             GUILayout.EndVertical();
-            if (((Screen.width > 799) && (Screen.height > 599)))
+            if (Screen.width > 799 && Screen.height > 599)
             {
                 GUI.EndGroup();
             }
@@ -894,9 +894,9 @@ public class score_manager : MonoBehaviour
     {
         if (GameManager.filterHS != 0)
         {
-            return (((((((((("http://games.contoso.example/stuntmania/get_score_31.asp?gm=" + GameManager.filterGS) + "&car=") + GameManager.filterC) + "&level=") + GameManager.filterL) + "&num=") + GameManager.filterNumber) + "&userid=") + UnityEngine.WWW.EscapeURL(UnityEngine.PlayerPrefs.GetString("userid"))) + "&tim=") + tim;
+            return "http://games.contoso.example/stuntmania/get_score_31.asp?gm=" + GameManager.filterGS + "&car=" + GameManager.filterC + "&level=" + GameManager.filterL + "&num=" + GameManager.filterNumber + "&userid=" + WWW.EscapeURL(PlayerPrefs.GetString("userid")) + "&tim=" + tim;
         }
-        return (((((((("http://games.contoso.example/stuntmania/get_score_31.asp?gm=" + GameManager.filterGS) + "&car=") + GameManager.filterC) + "&level=") + GameManager.filterL) + "&num=") + GameManager.filterNumber) + "&tim=") + tim;
+        return "http://games.contoso.example/stuntmania/get_score_31.asp?gm=" + GameManager.filterGS + "&car=" + GameManager.filterC + "&level=" + GameManager.filterL + "&num=" + GameManager.filterNumber + "&tim=" + tim;
     }
 
     public IEnumerator GetRanks()
