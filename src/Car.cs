@@ -246,14 +246,12 @@ public class Car : UnityEngine.MonoBehaviour
 					if (!this.offGround || this.myRM < 2)
 					{
 						this.myT.position = this.myT.position + new UnityEngine.Vector3(0, 0.65f, 0.5f);
-						UnityEngine.Vector3 tempVector;
-						tempVector = this.myT.eulerAngles;
-						tempVector.z = 0;
-						this.myT.eulerAngles = tempVector;
-						UnityEngine.Vector3 tempVector1;
-						tempVector1 = this.myT.eulerAngles;
-						tempVector1.x = 0;
-						this.myT.eulerAngles = tempVector1;
+						UnityEngine.Vector3 noRoll = this.myT.eulerAngles;
+						noRoll.z = 0;
+						this.myT.eulerAngles = noRoll;
+						UnityEngine.Vector3 noPitch = this.myT.eulerAngles;
+						noPitch.x = 0;
+						this.myT.eulerAngles = noPitch;
 						this.nextReset = UnityEngine.Time.fixedTime + 1;
 						if (GameManager.instance.can_sfx())
 							this.audio_reset.Play();
@@ -385,14 +383,12 @@ public class Car : UnityEngine.MonoBehaviour
 					if (GameManager.car_choice == 1)
 					{
 						float exhaustSpeed = -this.motorTorque * 0.5F;
-						UnityEngine.Vector3 tempVector2;
-						tempVector2 = this.exhaust_r.localVelocity;
-						tempVector2.z = exhaustSpeed;
-						this.exhaust_r.localVelocity = tempVector2;
-						UnityEngine.Vector3 tempVector3;
-						tempVector3 = this.exhaust_l.localVelocity;
-						tempVector3.z = exhaustSpeed;
-						this.exhaust_l.localVelocity = tempVector3;
+						UnityEngine.Vector3 exhaustVelocityR = this.exhaust_r.localVelocity;
+						exhaustVelocityR.z = exhaustSpeed;
+						this.exhaust_r.localVelocity = exhaustVelocityR;
+						UnityEngine.Vector3 exhaustVelocityL = this.exhaust_l.localVelocity;
+						exhaustVelocityL.z = exhaustSpeed;
+						this.exhaust_l.localVelocity = exhaustVelocityL;
 					}
 				}
 				else
